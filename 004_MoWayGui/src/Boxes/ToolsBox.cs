@@ -415,7 +415,7 @@ namespace MoWayGui.Boxes
 						break;
 					}
 
-					case Tool.For:
+					case Tool.LoopFor:
 					{
 						pbFor.Image = toolIcons.Images[9];
 						break;
@@ -475,7 +475,7 @@ namespace MoWayGui.Boxes
 					break;
 				}
 
-				case Tool.For:
+				case Tool.LoopFor:
 				{
 					pbFor.Image = toolIcons.Images[8];
 					break;
@@ -562,9 +562,9 @@ namespace MoWayGui.Boxes
 		{
 			DeselectTool(toolSelected);
 			pbFor.Image = toolIcons.Images[9];
-			toolSelected = Tool.For;
+			toolSelected = Tool.LoopFor;
 			if(ToolSelectedChanged != null)
-				ToolSelectedChanged(this, Tool.For);
+				ToolSelectedChanged(this, Tool.LoopFor);
 		}
 		
 		/// <summary>
