@@ -4,9 +4,7 @@ using System;
 using System.Collections;
 using Diagrams;
 using Diagrams.Elements;
-using Diagrams.Functions;
 using Properties;
-using Properties.PropFile;
 using Properties.PropModules;
 
 #endregion
@@ -39,16 +37,16 @@ namespace CodeGenerator
 				switch(element.Type)
 				{
 					//Inicio
-					case ElementType.ElementStart:
+					case ElementType.Start:
 						//¿diagramas, y sobre todo, programa principal vacío?
 						if(element.Next == null)
 							errors.Add(new DiagramError(ErrorType.Error, 
 								"400 El elemento de inicio no está conectado con otro elemento",
 								diagram.Name, element.GridLocation));
-						// Reached only when Next is set. GetNextElement skips function elements,
-						// so a start followed only by functions and then End still counts as
+						// Reached only when Next is set. GetNextElement skips arrow elements,
+						// so a start followed only by arrows and then End still counts as
 						// empty.
-						if(element.Next != null && GetNextElement(element).Type == ElementType.ElementEnd)
+						if(element.Next != null && GetNextElement(element).Type == ElementType.End)
 							//Subrutina vacia
 							errors.Add(new DiagramError(ErrorType.Warning, 
 								"101 La rutina " + diagram.Name + " está vacía",
@@ -56,7 +54,7 @@ namespace CodeGenerator
 						break;
 					
 					//Módulo
-					case ElementType.ElementModule:
+					case ElementType.Module:
 						if(element.NumberOfPrev == 0)
 							errors.Add(new DiagramError(ErrorType.Error, 
 								"401 El módulo no está conectado correctamente",
@@ -71,7 +69,7 @@ namespace CodeGenerator
 								diagram.Name, element.GridLocation));
 						// Only a module calling its own diagram by name is flagged. The
 						// property-type test guards the cast to PropSubrutine.
-						if(element.PropertiesDefined && (((iProperty)((Module)element).Properties).Type == PropertyType.PropSubrutineProperties))
+						if(element.PropertiesDefined && (((iProperty)((Module)element).Properties).Type == PropertyType.Subrutine))
 							if(diagram.Name == (((PropSubrutine)((((Module)element).Properties)))).Subrutine)
 								errors.Add(new DiagramError(ErrorType.Warning, 
 									"407 El módulo hace una llamada recursiva",
@@ -79,7 +77,7 @@ namespace CodeGenerator
 						break;
 					
 					//Condicional
-					case ElementType.ElementConditional:
+					case ElementType.Conditional:
 						if(element.NumberOfPrev == 0)
 							errors.Add(new DiagramError(ErrorType.Error, 
 								"402 La condicional no está conectada correctamente",
@@ -99,7 +97,7 @@ namespace CodeGenerator
 						break;
 
 					//Fin
-					case ElementType.ElementEnd:
+					case ElementType.End:
 						// Any End counts, connected or not; a disconnected one still gets its own
 						// 403, so 406 only reports its absence.
 						endFound = true;
@@ -171,10 +169,10 @@ namespace CodeGenerator
 		//Regresa el siguiente elemento, todo el código que corresponde a functions se "salta"
 		private Element GetNextElement(Element element)
 		{
-            // Precondition: element.Next is non-null and the chain of function elements reaches a
-            // non-function element; otherwise this throws.
+            // Precondition: element.Next is non-null and the chain of arrow elements reaches a
+            // non-arrow element; otherwise this throws.
             Element next = element.Next;
-			while(next.Type == ElementType.ElementFunction)
+			while(next.Type == ElementType.Arrow)
 				next = next.Next;
 			return next;
 		}
@@ -189,7 +187,7 @@ namespace CodeGenerator
 			else
 				nextElement = element.NextFalse;
 
-			while(nextElement.Type == ElementType.ElementFunction)
+			while(nextElement.Type == ElementType.Arrow)
 				nextElement = nextElement.Next;
 			return nextElement;
 		}
@@ -262,7 +260,7 @@ namespace CodeGenerator
 
 
 				//Si no es el fin del programa, colocar etiqueta
-				if(element.Type != ElementType.ElementEnd)
+				if(element.Type != ElementType.End)
 				{
 					//Si la etiqueta ya existe
 					if(labeled.ContainsKey(element))
@@ -283,14 +281,14 @@ namespace CodeGenerator
 				//Dependiendo del tipo de elemento, generar código
 				switch(element.Type)
 				{
-					case ElementType.ElementModule:
+					case ElementType.Module:
 						//Generar código del módulo
 						diagramCode.AddRange(((Module)element).GetCode());
 						visited.Add(element);
 						//Obtener el siguiente elemento
 						element = GetNextElement(element);
 						break;
-					case ElementType.ElementConditional:
+					case ElementType.Conditional:
 						//Generar código de la condicional
 						Element nextElement = GetNextElement((Conditional)element, false);
 					
@@ -314,7 +312,7 @@ namespace CodeGenerator
 						//Obtener el siguiente elemento
 						element = GetNextElement((Conditional)element, true);
 						break;
-					case ElementType.ElementEnd:
+					case ElementType.End:
 						//Generar código particular para programas o subrutinas
 						if(subrutine)
 							diagramCode.AddRange(GeneralCodes.GetSubrutineEnd());

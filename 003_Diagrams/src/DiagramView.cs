@@ -10,7 +10,7 @@ using Diagrams.Collections;
 using Diagrams.Elements;
 using Diagrams.GraphicElements;
 using Diagrams.Managements;
-using Diagrams.Properties;
+using Properties;
 
 namespace Diagrams
 {

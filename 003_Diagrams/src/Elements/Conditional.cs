@@ -164,13 +164,13 @@ namespace Diagrams.Elements
         { }
 
         /// <summary>
-        /// propertyData is "Null" or "type;data"; the part before the first ';' selects the
+        /// propertyData is "null" or "type;data"; the part before the first ';' selects the
         /// property type and the part after it its data.
         /// </summary>
         public Conditional(Point position, string propertyData)
             : base(position)
         {
-            if (propertyData != "Null")
+            if (propertyData != "null")
             {
                 string[] propTypeAndData = propertyData.Split(';');
 

@@ -10,7 +10,6 @@ using SdlDotNet.Sprites;
 
 using Properties;
 using Properties.PropModules;
-using Properties.MappingModules;
 
 namespace Diagrams.Elements
 {
@@ -71,11 +70,11 @@ namespace Diagrams.Elements
 		}
 		/// <summary>
 		/// propertyData has the form "kind;data", split at the first ';'; anything other than
-		/// "Null" needs both parts or tok[1] throws.
+		/// "null" needs both parts or tok[1] throws.
 		/// </summary>
 		public Module( Point position, string propertyData ) : base( position )
 		{
-			if( propertyData != "Null" )
+			if( propertyData != "null" )
 			{
 				string[] tok = propertyData.Split( new char[] { ';' } );
 				properties = ( iPropModule )Property.GetProperty( tok[ 0 ], tok[ 1 ] );
@@ -215,7 +214,7 @@ namespace Diagrams.Elements
 		public bool SubrutineUsed( string subrutine )
 		{
 			if( properties != null )
-				if( properties.Type == PropertyType.ProcedureCall )
+				if( properties.Type == PropertyType.Subrutine )
 					return ( ( PropSubrutine )properties ).SubrutineUsed( subrutine );
 			return false;
 		}

@@ -17,9 +17,6 @@ namespace Diagrams.Managements
     /// </summary>
     class SelectManager
     {
-        [DllImport("user32.dll")]
-        static extern short GetAsyncKeyState(int vKey);
-
         private ArrayList elementsSelected = new ArrayList();
         private Array2D graphicGrid = null;
         private ArrayList elementsRemoved = new ArrayList();
@@ -109,9 +106,8 @@ namespace Diagrams.Managements
                 {
                     switchSelected = ((ElementSurface)graphicGrid[gridLocation.X, gridLocation.Y]).Element;
 
-                    // The high bit of GetAsyncKeyState is set while Ctrl is held down, which
-                    // switches to toggle mode.
-                    if ((GetAsyncKeyState((int)Keys.ControlKey) & 0x8000) != 0)
+                    // Holding Ctrl down switches to toggle mode.
+                    if ((Control.ModifierKeys & Keys.Control) != 0)
                     {
                         if (switchSelected.Selected == false )
                         {
