@@ -1,6 +1,10 @@
 using System;
 using System.Reflection;
 using System.Windows.Forms;
+using Xunit;
+
+// Forms of one test are not to be reached by another's timers, and the programmer stand-in is shared
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace Tests
 {

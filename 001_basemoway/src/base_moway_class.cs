@@ -503,6 +503,9 @@ namespace base_moway {
             Process[] ListaProces = Process.GetProcesses();
             for (int c = 0; c < ListaProces.Length; c++)
             {
+                // Mono reads the name when first asked, so a process that has ended since the list
+                // was taken throws; it is skipped.
+                try { string nombre = ListaProces[c].ProcessName; } catch (InvalidOperationException) { continue; }
                 // Compara si el programa seleccionado es el mismo
                 if (ListaProces[c].ProcessName.Length >= 5)
                 {
