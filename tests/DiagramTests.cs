@@ -16,9 +16,14 @@ namespace Tests
         internal static Diagram Load(string name, params string[] lines)
         {
             string dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            Write(dir, name, lines);
+            return new Diagram(dir, name, true);
+        }
+
+        internal static void Write(string dir, string name, params string[] lines)
+        {
             Directory.CreateDirectory(dir);
             File.WriteAllLines(Path.Combine(dir, name + ".mwd"), new[] { "Version:1.0", "Name:" + name, "GridSize:10,8" }.Concat(lines));
-            return new Diagram(dir, name, true);
         }
 
         static Element At(Diagram diagram, int x, int y)

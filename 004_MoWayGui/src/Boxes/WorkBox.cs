@@ -13,6 +13,7 @@ namespace MoWayGui.Boxes
     using MoWayGui.Project;
     using MoWayGui.Boxes;
     using MoWayGui.AuxiliarForms;
+    using Properties.AuxiliarForms;
     using Diagrams;
     using CodeGenerator;
 
@@ -349,10 +350,10 @@ namespace MoWayGui.Boxes
                         SaveProject();
                 }
 
-                // The chosen path is split at the last backslash and the last dot into a folder
+                // The chosen path is split at the last directory separator and the last dot into a folder
                 // and a bare name. For example, "C:\\P\\robot.mwp" gives folder "C:\\P" and name
                 // "robot". This assumes the file name has both characters.
-                int lastPoint = openProjectDialog.FileName.LastIndexOf('\\');
+                int lastPoint = openProjectDialog.FileName.LastIndexOf(Path.DirectorySeparatorChar);
                 int dot = openProjectDialog.FileName.LastIndexOf('.');
                 try
                 {
@@ -431,7 +432,7 @@ namespace MoWayGui.Boxes
             {
                 // The path is split the same way as in OpenProject, into a folder and a name
                 // without the extension.
-                int lastPoint = saveProjectDialog.FileName.LastIndexOf('\\');
+                int lastPoint = saveProjectDialog.FileName.LastIndexOf(Path.DirectorySeparatorChar);
                 int dot = saveProjectDialog.FileName.LastIndexOf('.');
 
                 // The save is refused when the last dot falls at index 62 or later, so the path
@@ -498,7 +499,7 @@ namespace MoWayGui.Boxes
             {
                 if (DialogResult.OK == openDiagramDialog.ShowDialog())
                 {
-                    int lastPoint = openDiagramDialog.FileName.LastIndexOf('\\');
+                    int lastPoint = openDiagramDialog.FileName.LastIndexOf(Path.DirectorySeparatorChar);
                     int dot = openDiagramDialog.FileName.LastIndexOf('.');
                     try
                     {
@@ -667,7 +668,7 @@ namespace MoWayGui.Boxes
                 bool onlyWarnings = true;
                 foreach (DiagramError diagramError in errors)
                 {
-                    if (diagramError.ErrorType == ErrorType.ERROR)
+                    if (diagramError.ErrorType == ErrorType.Error)
                     {
                         onlyWarnings = false;
                         break;

@@ -111,11 +111,11 @@ namespace MoWayGui.Project {
             name = "Proyecto";
             nameSaved = "";
             projectPath = "";
-            mainRutine.DiagramModified -= new MoWayGui.Diagrams.Diagram.DiagramModifiedEvent(rutine_DiagramModified);
+            mainRutine.DiagramModified -= new Diagram.DiagramModifiedEvent(rutine_DiagramModified);
             mainRutine = new Diagram("Principal",new Size(DEFAULT_COLUMNS,DEFAULT_ROWS));
-            mainRutine.DiagramModified += new MoWayGui.Diagrams.Diagram.DiagramModifiedEvent(rutine_DiagramModified);
+            mainRutine.DiagramModified += new Diagram.DiagramModifiedEvent(rutine_DiagramModified);
             foreach (Diagram diagram in subrutines) {
-                diagram.DiagramModified -= new MoWayGui.Diagrams.Diagram.DiagramModifiedEvent(rutine_DiagramModified);
+                diagram.DiagramModified -= new Diagram.DiagramModifiedEvent(rutine_DiagramModified);
             }
             subrutines.Clear();
             selectedIndex = 0;
