@@ -1,5 +1,7 @@
 using System.Collections;
+using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
@@ -7,6 +9,7 @@ using MoWayGui;
 using MoWayGui.AuxiliarForms;
 using MoWayGui.Boxes;
 using MoWayGui.Project;
+using base_moway;
 using Xunit;
 
 namespace Tests
@@ -116,6 +119,40 @@ namespace Tests
             Assert.Matches(@"call Avanzar\s+(;.*\s+)*movlw \.5\s+movwf cont", listing);
             Assert.Contains("Avanzar:", listing);
             Assert.True(File.Exists(project.AsmPath.Replace('\\', '/')));
+        }
+
+        [Fact]
+        public void DownloadsEveryKindToTheRobot()
+        {
+            string[] kinds = { "Assigment;cont,constant,7", "AssignSensor;cont,RightOpto", "AssignMoveInfo;cont,cont,LeftSpeed",
+                "Move;constant,Front,50,constant,Front,50,True,constant,10,False,constant,1,True",
+                "Curve;cont,Back,0,Right,constant,20,False,constant,1,True,cont,1,False",
+                "Rotate;Center,constant,40,Front,Left,False,constant,1,True,constant,90,False", "ResetMoveInfo;True,False,False,True",
+                "Math;cont,Sub,cont,0", "Leds;LeftUp,Blink", "Pause;constant,20", "Subrutine;Avanzar", "Comparative;cont,Bigger,constant,10",
+                "CompSensor;Luminosity,Equal,cont,0", "CompMoveInfo;Time,SmallerEqual,constant,10,constant,0", "Infrared;Yes,No", "Opto;Black,White" };
+            // Start, the kinds and End down columns 0, 2 and 4; a conditional's false branch runs through an arrow beside it.
+            List<string> lines = new List<string> { "Start:0,0:null" }, links = new List<string>();
+            for (int i = 1; i <= kinds.Length + 1; i++)
+            {
+                string cell = 2 * (i / 8) + "," + i % 8, previous = 2 * ((i - 1) / 8) + "," + (i - 1) % 8;
+                lines.Add(i > kinds.Length ? "End:" + cell : (i > 11 ? "Conditional:" : "Module:") + cell + ":" + kinds[i - 1]);
+                if (i - 1 > 11)
+                {
+                    string arrow = 2 * ((i - 1) / 8) + 1 + "," + (i - 1) % 8;
+                    lines.Add("Arrow:" + arrow);
+                    links.Add("Link:" + previous + ":" + cell + ":" + arrow);
+                    links.Add("Link:" + arrow + ":" + cell);
+                }
+                else
+                    links.Add("Link:" + previous + ":" + cell);
+            }
+            Open(WriteProject(lines.Concat(links).ToArray()));
+
+            Assert.True((bool)typeof(WorkBox).GetMethod("CheckAllDiagram", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(box, null));
+            box.GenerateSourceCode();
+            // As CompileSourceCode runs the assembler, from this folder instead of the program's
+            System.Diagnostics.Process.Start(Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "mpasmwin.exe"), "\"" + project.AsmPath + "\"").WaitForExit();
+            Assert.Equal(0, new base_moway_class().Soft_load(project.HexPath));
         }
 
         [Fact]

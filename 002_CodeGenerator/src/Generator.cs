@@ -259,8 +259,8 @@ namespace CodeGenerator
 				}
 
 
-				//Si no es el fin del programa, colocar etiqueta
-				if(element.Type != ElementType.End)
+				//Si no es el fin del programa, colocar etiqueta; un fin solo lleva la de una condicional
+				if(element.Type != ElementType.End || labeled.ContainsKey(element))
 				{
 					//Si la etiqueta ya existe
 					if(labeled.ContainsKey(element))
@@ -269,8 +269,8 @@ namespace CodeGenerator
 						if(element.MoreThan1Prev())
 						{
 							// A new label is made only for elements entered from more than one
-							// place. End is never labelled; each path reaching it emits its own
-							// ending.
+							// place. End is labelled only as a conditional's false target; each
+							// path reaching it emits its own ending.
 							auxString = this.GenerateLabel();
 							labeled.Add(element, auxString);
 							diagramCode.AddRange(GeneralCodes.GetLabel(auxString));
@@ -313,6 +313,8 @@ namespace CodeGenerator
 						element = GetNextElement((Conditional)element, true);
 						break;
 					case ElementType.End:
+						// Its label is placed once; a later path to it emits its own ending.
+						labeled.Remove(element);
 						//Generar código particular para programas o subrutinas
 						if(subrutine)
 							diagramCode.AddRange(GeneralCodes.GetSubrutineEnd());
