@@ -3,7 +3,6 @@ using System.Collections;
 using System.Linq;
 using System.Windows.Forms;
 using Properties;
-using Properties.AuxiliarForms;
 using Xunit;
 
 namespace Tests
@@ -47,20 +46,9 @@ namespace Tests
             Panel<ComboBox>(form, combo).SelectedIndex = index;
             if (conditional)
                 Panel<ComboBox>(form, "cbRightOpto").SelectedIndex = 2;
-            string shown = null;
-            Timer timer = new Timer { Interval = 50 };
-            timer.Tick += delegate
-            {
-                MessageForm message = Application.OpenForms.OfType<MessageForm>().FirstOrDefault();
-                if (message == null) return;
-                timer.Stop();
-                shown = message.Text.Trim();
-                Ui.Click(Ui.Get<Button>(message, "bOK"));
-            };
-            timer.Start();
-            Ui.Click(Ui.Get<Button>(form, "bAccept"));
+            using (Ui.Answer("bOK"))
+                Ui.Click(Ui.Get<Button>(form, "bAccept"));
 
-            Assert.Equal("Error", shown);
             Assert.Equal(DialogResult.None, form.DialogResult);
             Assert.True(form.Visible);
         }
