@@ -39,14 +39,14 @@ namespace Tests
             typeof(Control).GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Ui.Get<SurfaceControl>(view, "surface"), new object[] { e });
         }
 
-        static void Insert(DiagramView view, Tool tool, int i, int j)
+        internal static void Insert(DiagramView view, Tool tool, int i, int j)
         {
             view.ChangeTool(tool);
             Mouse(view, "OnMouseMove", i, j);
             Mouse(view, "OnMouseClick", i, j);
         }
 
-        static void Link(DiagramView view, int i, int j, int toI, int toJ)
+        internal static void Link(DiagramView view, int i, int j, int toI, int toJ)
         {
             view.ChangeTool(Tool.Arrow);
             Mouse(view, "OnMouseClick", i, j);

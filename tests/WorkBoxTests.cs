@@ -9,6 +9,7 @@ using MoWayGui;
 using MoWayGui.AuxiliarForms;
 using MoWayGui.Boxes;
 using MoWayGui.Project;
+using Diagrams;
 using base_moway;
 using Xunit;
 
@@ -67,16 +68,53 @@ namespace Tests
 
             box.NewProject();
             Assert.Empty(Variables.Items);
-            using (Ui.Answer("bNo"))
-                Open(first);
+            Open(first);
             Assert.Equal(new[] { "Principal", "Avanzar" }, project.RutineNames.Cast<string>());
             Assert.Equal(new[] { "cont" }, Variables.Items.Cast<string>());
 
-            string second = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName(), "Robot.mwp");
+            // Into another folder under another name: the first project stays
+            string second = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName(), "Otro.mwp");
             Assert.True(SaveAs(second));
+            Assert.True(File.Exists(first));
+            box.NewProject();
+            Open(second);
+            Assert.Equal("Diagramas de flujo - Otro", form.Text);
+            Assert.Equal(new[] { "cont" }, Variables.Items.Cast<string>());
             foreach (string diagram in new[] { "Principal.mwd", "Avanzar.mwd" })
                 Assert.Equal(File.ReadAllLines(Path.Combine(Path.GetDirectoryName(first), "Robot", diagram)),
-                    File.ReadAllLines(Path.Combine(Path.GetDirectoryName(second), "Robot", diagram)));
+                    File.ReadAllLines(Path.Combine(Path.GetDirectoryName(second), "Otro", diagram)));
+        }
+
+        [Fact]
+        public void ADeletedSubroutineKeepsItsFileUntilTheProjectIsSaved()
+        {
+            string path = WriteProject("Start:4,0:null", "End:4,1", "Link:4,0:4,1");
+            string file = Path.Combine(Path.GetDirectoryName(path), "Robot", "Avanzar.mwd");
+            Open(path);
+            Ui.Click(Ui.Get<Label>(Ui.Get<ArrayList>(box, "tabButtonList")[1], "lRutineName"));
+            using (Ui.Answer("bYes"))
+                box.DeleteDiagram();
+            Assert.Equal(new[] { "Principal" }, project.RutineNames.Cast<string>());
+            Assert.True(File.Exists(file));
+
+            Assert.True(box.SaveProject());
+            Assert.False(File.Exists(file));
+        }
+
+        [Fact]
+        public void TheListingOfAProjectNeverSavedAsksForTheSave()
+        {
+            DiagramView view = Ui.Get<DiagramView>(box, "diagramView");
+            DiagramTests.Insert(view, Tool.End, 4, 2);
+            DiagramTests.Link(view, 4, 0, 4, 2);
+            string path = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName(), "Robot.mwp");
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            Ui.AnswerFile(Ui.Get<SaveFileDialog>(box, "saveProjectDialog"), path);
+            using (Ui.Answer("bYes"))
+                box.ViewAsm();
+
+            Assert.True(Ui.Get<ShowAsmForm>(box, "showAsmForm").Visible);
+            Assert.True(File.Exists(Path.Combine(Path.GetDirectoryName(path), "Robot", "Robot.asm")));
         }
 
         [Fact]

@@ -368,6 +368,7 @@ namespace MoWayGui
 			this.Controls.Add(this.menuStrip);
 			this.MainMenuStrip = this.menuStrip;
 			this.Name = "MainForm";
+			this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.MainForm_FormClosing);
 			this.menuStrip.ResumeLayout(false);
 			this.ResumeLayout(false);
 			this.PerformLayout();
@@ -376,6 +377,19 @@ namespace MoWayGui
 		#endregion
 
 		#region Métodos
+
+		/// <summary>
+		/// The window stays open when the changes are to be saved and the save is cancelled.
+		/// </summary>
+		private void MainForm_FormClosing(object sender, FormClosingEventArgs e)
+		{
+			if (workBox.ProjectModified)
+			{
+				MessageForm messageForm = new MessageForm("No se han guardado los cambios del proyecto.\r\n¿Desea guardarlos ahora?", "Salir", MessageFormIcon.Warning);
+				if (DialogResult.Yes == messageForm.ShowDialog())
+					e.Cancel = !workBox.SaveProject();
+			}
+		}
 
 		private void toolsBox_ToolSelectedChanged(object sender, Tool tool)
 		{

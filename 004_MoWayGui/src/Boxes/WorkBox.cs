@@ -395,6 +395,7 @@ namespace MoWayGui.Boxes
                     {
                         diagramView.AddRutine(diagram.Name);
                     }
+                    projectManager.ProjectModified = false;
 
                     if (ProjectNameChanged != null)
                         ProjectNameChanged(this, projectManager.ProjectName);
@@ -550,7 +551,8 @@ namespace MoWayGui.Boxes
 
         public void ViewAsm()
         {
-            if (CheckAllDiagram())
+            // The listing is written in the project's folder, so the project is saved first.
+            if (CheckAllDiagram() && (projectManager.ProjectSaved || SaveAsProject()))
             {
                 ArrayList codeLines = GenerateSourceCode();
 
@@ -562,7 +564,7 @@ namespace MoWayGui.Boxes
 
         public void DownloadProgram()
         {
-            if (CheckAllDiagram())
+            if (CheckAllDiagram() && (projectManager.ProjectSaved || SaveAsProject()))
             {
                 GenerateSourceCode();
 
@@ -574,6 +576,11 @@ namespace MoWayGui.Boxes
                     // during the transfer.
                     Thread loadProgramThread = new Thread(new ThreadStart(loadSoft));
                     loadProgramThread.Start();
+                }
+                else
+                {
+                    MessageForm messageForm = new MessageForm("Ensamblado incorrecto", MessageFormIcon.Error);
+                    messageForm.ShowDialog();
                 }
             }
         }
@@ -818,6 +825,10 @@ namespace MoWayGui.Boxes
             diagramView.RemoveVariables();
 
             diagramView.RemoveAllRutines();
+            projectManager.ProjectModified = false;
+
+            if (ProjectNameChanged != null)
+                ProjectNameChanged(this, projectManager.ProjectName);
         }
 
         /// <summary>

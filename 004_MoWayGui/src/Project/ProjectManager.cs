@@ -11,6 +11,7 @@ namespace MoWayGui.Project {
         private string name = "Proyecto1",nameSaved = "", projectPath = "";
         private Diagram mainRutine = new Diagram("Principal",new Size(DEFAULT_COLUMNS,DEFAULT_ROWS));
         private ArrayList subrutines = new ArrayList();
+        private ArrayList deletedRutines = new ArrayList();
         private int selectedIndex = 0;
         private const int MAX_SUBRUTINES = 6;
         private const int DEFAULT_COLUMNS = 10, DEFAULT_ROWS = 15;
@@ -95,6 +96,7 @@ namespace MoWayGui.Project {
             get {
                 return modified;
             }
+            set {modified = value;}
         }
 
         public event MoWayGui.Boxes.WorkBox.RutineSelectedChangedEvent RutineSelectedChanged;
@@ -118,6 +120,7 @@ namespace MoWayGui.Project {
                 diagram.DiagramModified -= new Diagram.DiagramModifiedEvent(rutine_DiagramModified);
             }
             subrutines.Clear();
+            deletedRutines.Clear();
             selectedIndex = 0;
             if (RutineSelectedChanged!=null) {
                 RutineSelectedChanged(this,selectedIndex);
@@ -197,6 +200,7 @@ namespace MoWayGui.Project {
                     throw new ProjectManagerException("403 Project file format incorrect");
                 }
                 file.Close();
+                deletedRutines.Clear();
                 modified = false;
                 projectPath = filePath;
                 selectedIndex = 0;
@@ -217,6 +221,11 @@ namespace MoWayGui.Project {
         }
 
         public void SaveProject(string projectPath,string name,ArrayList variables) {
+            if (projectPath!=this.projectPath) {
+                // In another folder the project saved before stays as it is.
+                nameSaved = "";
+                deletedRutines.Clear();
+            }
             this.projectPath = projectPath;
             this.name = name;
             SaveProjectInDisk(variables);
@@ -263,7 +272,7 @@ namespace MoWayGui.Project {
             Diagram diagram = (Diagram)subrutines[index-1];
             diagram.DiagramModified -= new Diagram.DiagramModifiedEvent(rutine_DiagramModified);
             subrutines.Remove(diagram);
-            diagram.DeleteDiagram(projectPath+@"\"+name);
+            deletedRutines.Add(diagram);
             if (index < subrutines.Count) {
                 selectedIndex = index;
             } else {
@@ -331,6 +340,10 @@ namespace MoWayGui.Project {
         }
 
         private void SaveProjectInDisk(ArrayList variables) {
+            foreach (Diagram diagram in deletedRutines) {
+                diagram.DeleteDiagram(projectPath+@"\"+nameSaved);
+            }
+            deletedRutines.Clear();
             if (nameSaved!=""&&nameSaved!=name) {
                 File.Delete(projectPath+@"\"+nameSaved+".mwp");
                 Directory.Delete(projectPath+@"\"+nameSaved,true);
