@@ -35,7 +35,13 @@ namespace Tests
         static void Mouse(DiagramView view, string handler, int i, int j)
         {
             Size cell = Diagram.GetSize(view.SizeMode);
-            MouseEventArgs e = new MouseEventArgs(MouseButtons.Left, 1, 10 + i * cell.Width + cell.Width / 2, 10 + j * cell.Height + cell.Height / 2, 0);
+            MouseAt(view, handler, 10 + i * cell.Width + cell.Width / 2, 10 + j * cell.Height + cell.Height / 2);
+        }
+
+        /// <summary>Moves or clicks the mouse at pixel (x,y) of the surface.</summary>
+        static void MouseAt(DiagramView view, string handler, int x, int y)
+        {
+            MouseEventArgs e = new MouseEventArgs(MouseButtons.Left, 1, x, y, 0);
             typeof(Control).GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Ui.Get<SurfaceControl>(view, "surface"), new object[] { e });
         }
 
@@ -118,6 +124,37 @@ namespace Tests
             Assert.Equal(new object[] { arrow }, end.Prev.ToArray());
             Assert.Same(At(diagram, 4, 3), At(diagram, 4, 2).Next);
             Assert.Equal(8, diagram.Elements.Count);
+        }
+
+        [Fact]
+        public void DoubleClicksOnTheMarginOrOnAnArrowOpenNothing()
+        {
+            Diagram diagram = new Diagram("Principal", new Size(10, 8));
+            DiagramView view = Draw(diagram);
+            MouseAt(view, "OnMouseDoubleClick", 5, 100);
+            view.ChangeTool(Tool.Arrow);
+            MouseAt(view, "OnMouseDoubleClick", 5, 100);
+            Assert.Equal(Tool.Cursor, Ui.Get<Tool>(view, "tool"));
+
+            view.ChangeTool(Tool.Arrow);
+            Mouse(view, "OnMouseDoubleClick", 4, 1);
+            Assert.Equal(Tool.Cursor, Ui.Get<Tool>(view, "tool"));
+        }
+
+        [Fact]
+        public void TheCursorToolCallsOffAPaste()
+        {
+            Diagram diagram = new Diagram("Principal", new Size(10, 8));
+            DiagramView view = Draw(diagram);
+            Mouse(view, "OnMouseClick", 4, 2);
+            view.CopyElementsSelected();
+            view.PasteClipboardElements();
+            view.ChangeTool(Tool.Cursor);
+            Mouse(view, "OnMouseMove", 6, 2);
+            Mouse(view, "OnMouseClick", 6, 2);
+
+            Assert.Null(At(diagram, 6, 2));
+            Assert.Equal(5, diagram.Elements.Count);
         }
 
         [Fact]

@@ -11,6 +11,7 @@ using MoWayGui.Boxes;
 using MoWayGui.Project;
 using Diagrams;
 using base_moway;
+using Diagrams;
 using Xunit;
 
 namespace Tests
@@ -51,6 +52,25 @@ namespace Tests
             Directory.CreateDirectory(Path.GetDirectoryName(path));
             Ui.AnswerFile(Ui.Get<SaveFileDialog>(box, "saveProjectDialog"), path);
             return box.SaveAsProject();
+        }
+
+        /// <summary>Renames the routine of this tab through its menu, typing the name once the dialog shows.</summary>
+        void Rename(int tab, string name)
+        {
+            using (Timer timer = new Timer { Interval = 50 })
+            {
+                timer.Tick += delegate
+                {
+                    AddRutineForm dialog = Application.OpenForms.OfType<AddRutineForm>().FirstOrDefault(f => f.Visible);
+                    if (dialog == null)
+                        return;
+                    timer.Stop();
+                    Ui.Get<TextBox>(dialog, "tbName").Text = name;
+                    Ui.Click(Ui.Get<Button>(dialog, "bAccept"));
+                };
+                timer.Start();
+                Ui.Get<ToolStripMenuItem>(Ui.Get<ArrayList>(box, "tabButtonList")[tab], "miChangeName").PerformClick();
+            }
         }
 
         ListBox Variables
@@ -133,6 +153,21 @@ namespace Tests
             using (Ui.Answer("bYes", "bOK"))
                 Ui.Get<ToolStripMenuItem>(form, "miRemoveVariables").PerformClick();
             Assert.Equal(new[] { "cont" }, Variables.Items.Cast<string>());
+        }
+
+        [Theory]
+        [InlineData(false, "Esquivar")]
+        [InlineData(true, "Avanzar")]
+        public void RenamesASubroutineThatNoModuleCalls(bool called, string name)
+        {
+            Open(WriteProject(called ? Program : new[] { "Start:4,0:null" }));
+            using (Ui.Answer("bOK"))
+                Rename(1, "Esquivar");
+
+            Assert.Equal(new[] { "Principal", name }, project.RutineNames.Cast<string>());
+            Assert.Equal(name, Ui.Get<Label>(Ui.Get<ArrayList>(box, "tabButtonList")[1], "lRutineName").Text);
+            // What the Subrutina kind of the properties dialog offers
+            Assert.Equal(new[] { name }, Ui.Get<ArrayList>(Ui.Get<DiagramView>(box, "diagramView"), "subrutines").Cast<string>());
         }
 
         [Fact]

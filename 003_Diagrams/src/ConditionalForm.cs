@@ -83,7 +83,7 @@ namespace Diagrams
             // 
             this.AcceptButton = this.bOK;
             this.CancelButton = this.bCancel;
-            this.ClientSize = new System.Drawing.Size(240, 100);
+            this.ClientSize = new System.Drawing.Size(256, 100);
             this.Controls.Add(this.lQuestion);
             this.Controls.Add(this.rbTrue);
             this.Controls.Add(this.rbFalse);

@@ -505,9 +505,9 @@ namespace Diagrams
             if (status == ToolStatus.Select)
             {
                 Point gL = GetGridLocation(e.X, e.Y);
-                // gL is used directly as an index here, so a double click on the 10-pixel margin
-                // gives (-1, -1) and indexes the grid out of range.
-                Element element = ((ElementSurface)graphicsGrid[gL.X, gL.Y]).Element;
+                // A double click on the 10-pixel margin gives (-1, -1), outside the grid, and finds
+                // no element.
+                Element element = gL.X == -1 ? null : ((ElementSurface)graphicsGrid[gL.X, gL.Y]).Element;
                 if (element != null)
                     if (selectManager.ElementsSelected.Count == 1 && element.Selected == true)
                         ViewElementSelectedProperties();
@@ -525,8 +525,9 @@ namespace Diagrams
                     this.toolChangedEvent(this, this.tool);
 
                 Point gL = GetGridLocation(e.X, e.Y);
-                Element element = ((ElementSurface)graphicsGrid[gL.X, gL.Y]).Element;
-                if (element != null)
+                Element element = gL.X == -1 ? null : ((ElementSurface)graphicsGrid[gL.X, gL.Y]).Element;
+                // An arrow cannot be selected, so it has no properties to open.
+                if (element != null && element.Type != ElementType.Arrow)
                 {
                     // If the element is not already selected, the selection is toggled first, so
                     // that ElementsSelected[0] refers to it in ViewElementSelectedProperties.
@@ -688,7 +689,8 @@ namespace Diagrams
         }
         public void ChangeTool(Tool tool)
         {
-            if (this.tool != tool)
+            // A paste keeps the Cursor tool in insert mode, so choosing Cursor then still ends it.
+            if (this.tool != tool || tool == Tool.Cursor && status != ToolStatus.Select)
             {
                 this.tool = tool;
                 if (toolChangedEvent != null)
@@ -1030,10 +1032,13 @@ namespace Diagrams
         }
         private void ReconfigureScrollBars()
         {
-            // When the surface fits, only Enabled is cleared. Maximum and Value keep their last
-            // values, so the surface offset computed from them may remain.
+            // When the surface fits, the bar is disabled and set back to 0, which brings the
+            // surface offset back to 0 too.
             if (this.surface.Width <= this.pSurface.Width)
+            {
+                this.sbHorizontal.Value = 0;
                 this.sbHorizontal.Enabled = false;
+            }
             else
             {
                 // One step per cell of overflow plus one. For example, an overflow of 400 px with
@@ -1044,7 +1049,10 @@ namespace Diagrams
             }
 
             if (this.surface.Height <= this.pSurface.Height)
+            {
+                this.sbVertical.Value = 0;
                 this.sbVertical.Enabled = false;
+            }
             else
             {
                 this.sbVertical.Maximum = 1 + (this.surface.Height - this.pSurface.Height) / Diagram.GetSize(this.SizeMode).Height;

@@ -322,7 +322,6 @@ namespace MoWayGui
 			// 
 			this.toolsBox.Location = new System.Drawing.Point(5, 29);
 			this.toolsBox.Name = "toolsBox";
-			this.toolsBox.Size = new System.Drawing.Size(150, 260);
 			this.toolsBox.TabIndex = 0;
 			this.toolsBox.ToolSelectedChanged += new MoWayGui.Boxes.ToolsBox.ToolSelectedChangeEvent(this.toolsBox_ToolSelectedChanged);
 			// 
@@ -333,7 +332,6 @@ namespace MoWayGui
 				| System.Windows.Forms.AnchorStyles.Right)));
 			this.workBox.Location = new System.Drawing.Point(165, 29);
 			this.workBox.Name = "workBox";
-			this.workBox.Size = new System.Drawing.Size(680, 520);
 			this.workBox.TabIndex = 2;
 			this.workBox.ToolChanged += new Diagrams.DiagramView.ToolChangedEvent(this.workBox_ToolChanged);
 			this.workBox.ProjectNameChanged += new MoWayGui.Boxes.WorkBox.ProjectNameChangedEvent(this.workBox_ProjectNameChanged);

@@ -191,12 +191,12 @@ namespace Diagrams.Managements
             }
         }
         /// <summary>
-        /// Returns false and changes nothing while the last checked position was blocked; after
-        /// success the pick and preview are empty.
+        /// Returns false and changes nothing while the last checked position was blocked or the
+        /// preview is hidden; after success the pick and preview are empty.
         /// </summary>
         public bool InsertElements(Point gridLocation)
         {
-            if (enabled)
+            if (enabled && visible)
             {
                 // A lone module is handled apart because it may land on an arrow's cell; any other
                 // pick needs every target cell empty.

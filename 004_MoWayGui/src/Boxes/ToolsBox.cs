@@ -75,7 +75,7 @@ namespace MoWayGui.Boxes
 			InitializeComponent();
 
 			// Crea el fondo de la interfaz
-			pbToolsBox.Image = BackGround.GetBackgroundImage(150, 260, Color.FromArgb(80, 120, 240), Color.FromArgb(235, 241, 255));
+			pbToolsBox.Image = BackGround.GetBackgroundImage(Width, Height, Color.FromArgb(80, 120, 240), Color.FromArgb(235, 241, 255));
 
 			// Crea el conjunto de botones
 			pbCursor.Image = toolIcons.Images[1];

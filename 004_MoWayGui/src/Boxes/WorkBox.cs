@@ -56,9 +56,9 @@ namespace MoWayGui.Boxes
 		{
 			InitializeComponent();
 
-            // The initial background matches the designer size of 680x520. WorkBox_SizeChanged
-            // rebuilds it on resize.
-            pbWorkBox.Image = BackGround.GetBackgroundImage(680, 520, Color.FromArgb(80, 120, 240), Color.FromArgb(235, 241, 255));
+            // The initial background takes the box's size, which the font scaling may have changed
+            // from the designer's 680x520. WorkBox_SizeChanged rebuilds it on resize.
+            pbWorkBox.Image = BackGround.GetBackgroundImage(Width, Height, Color.FromArgb(80, 120, 240), Color.FromArgb(235, 241, 255));
 
             projectManager.RutineSelectedChanged += new RutineSelectedChangedEvent(projectManager_RutineSelectedChanged);
 
@@ -72,7 +72,7 @@ namespace MoWayGui.Boxes
 
             // The diagram view starts on the currently selected routine and is switched through
             // ChangeDiagram when the selection changes.
-            diagramView = new DiagramView(new Size(650, 450), projectManager.SelectedRutine);
+            diagramView = new DiagramView(new Size(Width - 30, Height - 70), projectManager.SelectedRutine);
             diagramView.Location = new Point(15, 55);
             diagramView.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
             diagramView.SizeModeChanged += new DiagramView.SizeModeChangedEvent(diagramView_SizeModeChanged);
@@ -308,13 +308,23 @@ namespace MoWayGui.Boxes
 
         private void tabButton_ChangeTabName(object sender)
         {
+            // A subroutine in use keeps its name, as the calls to it would keep the old one.
+            if (projectManager.SubrutineUsed(((TabButton)sender).RutineName))
+            {
+                MessageForm messageForm = new MessageForm("No se puede cambiar el nombre de la subrutina.\r\nEstá siendo usada actualmente.", "Cambiar nombre", MessageFormIcon.Error);
+                messageForm.ShowDialog();
+                return;
+            }
             AddRutineForm addRutineForm = new AddRutineForm(((TabButton)sender).RutineName, projectManager.RutineNames);
             if (DialogResult.OK == addRutineForm.ShowDialog())
             {
-                // The project is renamed first, then the tab label. The dialog is given the
-                // existing names to check against.
+                // The project is renamed first, then the tab label and the diagram view's list of
+                // subroutines. The dialog is given the existing names to check against.
                 projectManager.ChangeRutineName(addRutineForm.RutineName);
                 ((TabButton)sender).RutineName = addRutineForm.RutineName;
+                diagramView.RemoveAllRutines();
+                foreach (string rutineName in projectManager.SubrutineNames)
+                    diagramView.AddRutine(rutineName);
             }
         }
 
@@ -865,9 +875,9 @@ namespace MoWayGui.Boxes
                 }
                 else
                 {
-                    // The project entry is deleted before the tab, and both use the same index.
-                    // The tab list and the project's routine order must stay in step.
-                    projectManager.DeleteRutine(index);
+                    // The tab is removed before the project entry, and both use the same index.
+                    // The tab list and the project's routine order must stay in step, since the
+                    // project's selection change highlights the tab at the new index.
                     TabButton tabButton = (TabButton)tabButtonList[index];
                     tabButtonList.Remove(tabButton);
                     this.Controls.Remove(tabButton);
@@ -878,6 +888,7 @@ namespace MoWayGui.Boxes
                     for (int i = 0; i < tabButtonList.Count; i++)
                         ((TabButton)tabButtonList[i]).OrderPosition = i;
 
+                    projectManager.DeleteRutine(index);
                     diagramView.RemoveRutine(rutineName);
                 }
             }

@@ -273,7 +273,7 @@ namespace MoWayGui.Project {
             diagram.DiagramModified -= new Diagram.DiagramModifiedEvent(rutine_DiagramModified);
             subrutines.Remove(diagram);
             deletedRutines.Add(diagram);
-            if (index < subrutines.Count) {
+            if (index <= subrutines.Count) {
                 selectedIndex = index;
             } else {
                 selectedIndex = index-1;
