@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using Properties;
@@ -25,16 +26,19 @@ namespace Tests
             return Ui.Get<T>(Ui.Get<PropertiesPanel>(form, "actualPropPanel"), control);
         }
 
-        [Fact]
-        public void AssignsAConstantChosenInTheDialog()
+        // Typed as one text over the box's first value, which Mono took for its own; the two speeds stop at 100.
+        [Theory]
+        [InlineData(false, "Asignación", "cbVariable", 1, "nudValor", "7", "Assigment;b,constant,7")]
+        [InlineData(true, "Comparar info. de movimiento", "cbMoveInformation", 1, "nudOperValueL", "150", "CompMoveInfo;LeftSpeed,Bigger,constant,100,constant,0")]
+        public void KeepsTheNumberTypedInTheDialog(bool conditional, string kind, string combo, int index, string box, string text, string line)
         {
-            PropertiesForm form = Open(false, "Asignación");
-            Panel<ComboBox>(form, "cbVariable").SelectedItem = "b";
-            Panel<NumericUpDown>(form, "nudValor").Value = 7;
+            PropertiesForm form = Open(conditional, kind);
+            Panel<ComboBox>(form, combo).SelectedIndex = index;
+            Panel<NumericUpDown>(form, box).Text = text;
             Ui.Click(Ui.Get<Button>(form, "bAccept"));
 
             Assert.Equal(DialogResult.OK, form.DialogResult);
-            Assert.Equal("Assigment;b,constant,7", form.Properties.GetPropertiesLine());
+            Assert.Equal(line, form.Properties.GetPropertiesLine());
         }
 
         [Theory]
@@ -70,6 +74,7 @@ namespace Tests
         [InlineData("Math;a,Sub,b,0", "movf b,W|subwf a,F")]
         [InlineData("Leds;LeftUp,Blink", "call LED_TOP_GREEN_ON_OFF")]
         [InlineData("Pause;constant,20", "movlw .20|movwf AUX_00|decfsz AUX_00,F|goto $+2|goto $+3|call Delay_50ms|goto $-4")]
+        [InlineData("Pause;v,0", "movfw v|movwf AUX_00|decfsz AUX_00,F|goto $+2|goto $+3|call Delay_50ms|goto $-4")]
         [InlineData("Subrutine;sub1", "call sub1")]
         [InlineData("Comparative;a,Bigger,constant,10", "movfw a|addlw .245|btfss STATUS,C|goto F")]
         [InlineData("CompSensor;Luminosity,Equal,b,0", "call SEN_LIGHT|movfw SEN_LIGHT_P|subwf b,W|btfss STATUS,Z|goto F")]
@@ -82,11 +87,64 @@ namespace Tests
         {
             string[] parts = line.Split(new char[] { ';' }, 2);
             iProperty property = Property.GetProperty(parts[0], parts[1]);
-            ArrayList lines = property is iPropModule ? ((iPropModule)property).GetCode() : ((iPropConditional)property).GetCode("F");
 
             Assert.Equal(line, property.GetPropertiesLine());
-            Assert.Equal(code, string.Join("|", lines.Cast<string>().Where(l => l.Trim() != "" && !l.StartsWith(";"))
-                .Select(l => string.Join(" ", l.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries)))));
+            Assert.Equal(code, string.Join("|", Code(property)));
+        }
+
+        static string[] Code(iProperty property)
+        {
+            ArrayList lines = property is iPropModule ? ((iPropModule)property).GetCode() : ((iPropConditional)property).GetCode("F");
+            return lines.Cast<string>().Where(l => l.Trim() != "" && !l.StartsWith(";"))
+                .Select(l => string.Join(" ", l.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries))).ToArray();
+        }
+
+        // The comparison's instructions worked through with operand one (a, or the distance in
+        // MOT_STATUS_DATA_1:MOT_STATUS_DATA_0) and operand two (b, with h as its high byte):
+        // it holds when it runs off the end, not when it reaches goto F.
+        [Theory]
+        [InlineData("Comparative;a,Smaller,b,0", 5, 5, false)]
+        [InlineData("Comparative;a,Smaller,b,0", 4, 5, true)]
+        [InlineData("CompMoveInfo;Time,Smaller,b,0,constant,0", 5, 5, false)]
+        [InlineData("CompMoveInfo;TotalDistance,Bigger,constant,44,constant,1", 301, 0, true)]
+        [InlineData("CompMoveInfo;TotalDistance,Bigger,constant,44,constant,1", 300, 0, false)]
+        [InlineData("CompMoveInfo;TotalDistance,Bigger,constant,44,constant,1", 255, 0, false)]
+        [InlineData("CompMoveInfo;TotalDistance,BiggerEqual,constant,44,constant,1", 512, 0, true)]
+        [InlineData("CompMoveInfo;TotalDistance,Distinct,constant,44,constant,1", 44, 0, true)]
+        [InlineData("CompMoveInfo;TotalDistance,Equal,constant,44,constant,1", 44, 0, false)]
+        [InlineData("CompMoveInfo;TotalDistance,Bigger,constant,100,constant,0", 150, 0, true)]
+        [InlineData("CompMoveInfo;TotalDistance,Bigger,constant,100,constant,0", 100, 0, false)]
+        [InlineData("CompMoveInfo;TotalDistance,Smaller,b,0,h,0", 299, 300, true)]
+        [InlineData("CompMoveInfo;TotalDistance,Smaller,b,0,h,0", 300, 300, false)]
+        [InlineData("CompMoveInfo;TotalDistance,Smaller,b,0,h,0", 200, 300, true)]
+        public void ComparisonsHoldAsTheirOperatorSays(string line, int one, int two, bool holds)
+        {
+            Assert.Equal(holds, Holds(line, one, two));
+        }
+
+        static bool Holds(string line, int one, int two)
+        {
+            string[] parts = line.Split(new char[] { ';' }, 2);
+            string[] code = Code(Property.GetProperty(parts[0], parts[1])).SkipWhile(l => !l.StartsWith("movfw")).ToArray();
+            Dictionary<string, int> f = new Dictionary<string, int> { { "a", one }, { "MOT_STATUS_DATA_0", one & 255 },
+                { "MOT_STATUS_DATA_1", one >> 8 }, { "b", two & 255 }, { "h", two >> 8 } };
+            int w = 0;
+            bool c = false, z = false;
+            for (int pc = 0; pc < code.Length; pc++)
+            {
+                string[] i = code[pc].Split(' ', ',');
+                int k = i[1].StartsWith(".") ? int.Parse(i[1].Substring(1)) : f.ContainsKey(i[1]) ? f[i[1]] : 0;
+                switch (i[0])
+                {
+                    case "movfw": w = k; break;
+                    case "addlw": c = w + k > 255; w = (w + k) & 255; z = w == 0; break;
+                    case "sublw": case "subwf": c = k >= w; w = (k - w) & 255; z = w == 0; break;
+                    case "btfss": case "btfsc": if ((i[2] == "C" ? c : z) == (i[0] == "btfss")) pc++; break;
+                    case "goto": if (i[1] == "F") return false; pc += int.Parse(i[1].Substring(1)) - 1; break;
+                    default: throw new InvalidOperationException(code[pc]);
+                }
+            }
+            return true;
         }
     }
 }

@@ -168,6 +168,16 @@ namespace Properties
 				this.Controls.Remove(actualPropPanel);
 			actualPropPanel = propertiesPanel;
 			this.Controls.Add(actualPropPanel);
+			// For Mono: a NumericUpDown ignores the first typed text until a Value set by code has changed it.
+			foreach (Control group in actualPropPanel.Controls)
+				foreach (Control control in group.Controls)
+					if (control is NumericUpDown)
+					{
+						NumericUpDown nud = (NumericUpDown)control;
+						decimal value = nud.Value;
+						nud.Value = (value == nud.Maximum) ? nud.Minimum : nud.Maximum;
+						nud.Value = value;
+					}
 			
 			// Keeps the horizontal centre fixed while the width changes: at X=100, width 300 the
 			// centre is 250; a 400-wide panel gives width 436 and X=250-218=32.

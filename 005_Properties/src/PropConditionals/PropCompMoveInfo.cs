@@ -318,6 +318,8 @@ namespace Properties.PropConditionals
 						rsCode.Add("  subwf   " + operVariableL + ",W");
 						rsCode.Add("  btfss   STATUS,C");
 						rsCode.Add("  goto    " + lFalse);
+						rsCode.Add("  btfsc   STATUS,Z");
+						rsCode.Add("  goto    " + lFalse);
 					}
 					break;
 				case Comparative.SmallerEqual:
@@ -337,86 +339,24 @@ namespace Properties.PropConditionals
 				default: rsCode.Add("; Comparativa no permitida"); break;
 			}
 			
-			// The high byte is tested with the same operator on its own, so both bytes must pass
-			// independently.
+			// For TotalDistance a test of the high bytes goes in before the low bytes' one above and
+			// decides when they differ: H minus MOT_STATUS_DATA_1 leaves C set when the value's byte
+			// is the smaller. When Z shows them equal, $+4 goes on to the low bytes; the last goto
+			// skips their lines, which are all single instructions.
 			if(moveInfo == MoveInfo.TotalDistance){
-				rsCode.Add("  movfw   MOT_STATUS_DATA_1");
+				string test = "  btfsc   STATUS,C";
 				switch(comparative)
 				{
-					case Comparative.Bigger:
-						if(operVariableH == "constant"){
-							rsCode.Add("  addlw ." + (255-operValueH));
-							rsCode.Add("  btfss   STATUS,C");
-							rsCode.Add("  goto    " + lFalse);
-						}else{
-							rsCode.Add("  subwf     " + operVariableH + ",W");
-							rsCode.Add("  btfsc   STATUS,C");
-							rsCode.Add("  goto    " + lFalse);
-						}
-						break;
-					case Comparative.BiggerEqual:
-						if(operVariableH == "constant"){
-							rsCode.Add("  sublw   ." + operValueH);
-							rsCode.Add("  btfss   STATUS,C");
-							rsCode.Add("  goto    $+3");
-							rsCode.Add("  btfss   STATUS,Z");
-							rsCode.Add("  goto    " + lFalse);
-						}else{
-							rsCode.Add("  subwf   " + operVariableH + ",W");
-							rsCode.Add("  btfss   STATUS,C");
-							rsCode.Add("  goto    $+3");
-							rsCode.Add("  btfss   STATUS,Z");
-							rsCode.Add("  goto    " + lFalse);
-						}
-						break;
-					case Comparative.Distinct:
-						if(operVariableH == "constant"){
-							rsCode.Add("  sublw   ." + operValueH);
-							rsCode.Add("  btfsc   STATUS,Z");
-							rsCode.Add("  goto    " + lFalse);
-						}else{
-							rsCode.Add("  subwf   " + operVariableH + ",W");
-							rsCode.Add("  btfsc   STATUS,Z");
-							rsCode.Add("  goto    " + lFalse);
-						}
-						break;
-					case Comparative.Equal:
-						if(operVariableH == "constant"){
-							rsCode.Add("  sublw   ." + operValueH);
-							rsCode.Add("  btfss   STATUS,Z");
-							rsCode.Add("  goto    " + lFalse);
-						}else{
-							rsCode.Add("  subwf   " + operVariableH + ",W");
-							rsCode.Add("  btfss   STATUS,Z");
-							rsCode.Add("  goto    " + lFalse);
-						}
-						break;
 					case Comparative.Smaller:
-						if(operVariableH == "constant"){
-							rsCode.Add("  addlw   ." + (255-operValueH+1));
-							rsCode.Add("  btfsc   STATUS,C");
-							rsCode.Add("  goto    " + lFalse);
-						}else{
-							rsCode.Add("  subwf   " + operVariableH + ",W");
-							rsCode.Add("  btfss   STATUS,C");
-							rsCode.Add("  goto    " + lFalse);
-						}
-						break;
-					case Comparative.SmallerEqual:
-						if(operVariableH == "constant"){
-							rsCode.Add("  sublw   ." + operValueH);
-							rsCode.Add("  btfss   STATUS,C");
-							rsCode.Add("  goto    " + lFalse);
-						}else{
-							rsCode.Add("  subwf   " + operVariableH + ",W");
-							rsCode.Add("  btfsc   STATUS,C");
-							rsCode.Add("  goto    $+3");
-							rsCode.Add("  btfss   STATUS,Z");
-							rsCode.Add("  goto    " + lFalse);
-						}
-						break;
-					default: rsCode.Add("; Comparativa no permitida"); break;
+					case Comparative.SmallerEqual: test = "  btfss   STATUS,C"; break;
+					// Z is clear here, so Equal always goes to lFalse and Distinct never does.
+					case Comparative.Equal: test = "  btfss   STATUS,Z"; break;
+					case Comparative.Distinct: test = "  btfsc   STATUS,Z"; break;
 				}
+				int low = rsCode.IndexOf("  movfw   MOT_STATUS_DATA_0");
+				rsCode.InsertRange(low, new string[] {"  movfw   MOT_STATUS_DATA_1",
+					operVariableH == "constant" ? "  sublw   ." + operValueH : "  subwf   " + operVariableH + ",W",
+					"  btfsc   STATUS,Z", "  goto    $+4", test, "  goto    " + lFalse, "  goto    $+" + (rsCode.Count - low + 1)});
 			}	
 			rsCode.Add(";***********************************************************************");
 			return rsCode;

@@ -82,8 +82,8 @@ namespace Properties.PropConditionals
 
         private void cbMoveInformation_SelectedIndexChanged(object sender, EventArgs e)
         {
-            // Indexes 2 and 3 cap the low operand at 100 rather than 255.
-            if (cbMoveInformation.SelectedIndex == 2 || cbMoveInformation.SelectedIndex == 3)
+            // Indexes 1 and 2, the two speeds, cap the low operand at 100 rather than 255.
+            if (cbMoveInformation.SelectedIndex == 1 || cbMoveInformation.SelectedIndex == 2)
                 nudOperValueL.Maximum = 100;
             else
                 nudOperValueL.Maximum = 255;

@@ -256,6 +256,8 @@ namespace Properties.PropConditionals
 						code.Add("  subwf   "+oper2Variable+",W");
 						code.Add("  btfss   STATUS,C");
 						code.Add("  goto    "+lFalse);
+						code.Add("  btfsc   STATUS,Z");
+						code.Add("  goto    "+lFalse);
 					}
 					break;
 				case Comparative.SmallerEqual:

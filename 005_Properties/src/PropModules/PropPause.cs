@@ -95,8 +95,9 @@ namespace Properties.PropModules
 			}
 			else
 			{
-				// Counts down the named variable itself, so its value is consumed by the pause.
-				codigo.Add("  decfsz  "+Variable+",F");
+				codigo.Add("  movfw   "+Variable);
+				codigo.Add("  movwf   AUX_00");
+				codigo.Add("  decfsz  AUX_00,F");
 				codigo.Add("  goto    $+2");
 				codigo.Add("  goto    $+3");
 				codigo.Add("  call    Delay_50ms");
