@@ -101,7 +101,7 @@ namespace Tests
 
         // The comparison's instructions worked through with operand one (a, or the distance in
         // MOT_STATUS_DATA_1:MOT_STATUS_DATA_0) and operand two (b, with h as its high byte):
-        // it holds when it runs off the end, not when it reaches goto F.
+        // it holds when it runs off the end, not when it reaches goto F. A literal keeps its low byte, as the assembler does.
         [Theory]
         [InlineData("Comparative;a,Smaller,b,0", 5, 5, false)]
         [InlineData("Comparative;a,Smaller,b,0", 4, 5, true)]
@@ -117,6 +117,8 @@ namespace Tests
         [InlineData("CompMoveInfo;TotalDistance,Smaller,b,0,h,0", 299, 300, true)]
         [InlineData("CompMoveInfo;TotalDistance,Smaller,b,0,h,0", 300, 300, false)]
         [InlineData("CompMoveInfo;TotalDistance,Smaller,b,0,h,0", 200, 300, true)]
+        [InlineData("CompMoveInfo;TotalDistance,Smaller,constant,0,constant,2", 511, 0, true)]
+        [InlineData("CompMoveInfo;TotalDistance,Smaller,constant,0,constant,2", 512, 0, false)]
         public void ComparisonsHoldAsTheirOperatorSays(string line, int one, int two, bool holds)
         {
             Assert.Equal(holds, Holds(line, one, two));
@@ -133,7 +135,7 @@ namespace Tests
             for (int pc = 0; pc < code.Length; pc++)
             {
                 string[] i = code[pc].Split(' ', ',');
-                int k = i[1].StartsWith(".") ? int.Parse(i[1].Substring(1)) : f.ContainsKey(i[1]) ? f[i[1]] : 0;
+                int k = i[1].StartsWith(".") ? int.Parse(i[1].Substring(1)) & 255 : f.ContainsKey(i[1]) ? f[i[1]] : 0;
                 switch (i[0])
                 {
                     case "movfw": w = k; break;

@@ -11,7 +11,6 @@ using MoWayGui.Boxes;
 using MoWayGui.Project;
 using Diagrams;
 using base_moway;
-using Diagrams;
 using Xunit;
 
 namespace Tests

@@ -968,7 +968,7 @@ namespace Diagrams
                     properties = new Properties.PropertiesForm(((Diagrams.Elements.Module)element).Properties, variables, subrutines);
                     // The edited properties are written back only when the dialog returns OK.
                     // Cancel leaves the element unchanged.
-                    if (System.Windows.Forms.DialogResult.OK == properties.ShowDialog())
+                    if (System.Windows.Forms.DialogResult.OK == properties.ShowDialog(this))
                     {
                         ((Diagrams.Elements.Module)element).Properties = (iPropModule)properties.Properties;
                         UpdateSurface();
@@ -976,7 +976,7 @@ namespace Diagrams
                     break;
                 case ElementType.Conditional:
                     properties = new Properties.PropertiesForm(((Conditional)element).Properties, variables, subrutines);
-                    if (System.Windows.Forms.DialogResult.OK == properties.ShowDialog())
+                    if (System.Windows.Forms.DialogResult.OK == properties.ShowDialog(this))
                     {
                         ((Conditional)element).Properties = (iPropConditional)properties.Properties;
                         UpdateSurface();

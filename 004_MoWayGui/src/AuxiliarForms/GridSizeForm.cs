@@ -32,8 +32,6 @@ namespace MoWayGui.AuxiliarForms
 		{
 			InitializeComponent();
 
-			// For Mono: a NumericUpDown ignores the first typed text until a Value set by code has changed it.
-			nudColumns.Value = nudColumns.Maximum; nudRows.Value = nudRows.Maximum;
 			nudColumns.Minimum = minimum.Width;
 			nudRows.Minimum = minimum.Height;
 			nudColumns.Value = current.Width;

@@ -310,8 +310,8 @@ namespace Properties.PropConditionals
 				case Comparative.Smaller:
 					if(operVariableL == "constant"){
 						// Adding 256-k carries when the value is k or more, so a set carry jumps
-						// to lFalse; for k=10, a value of 10 gives 256.
-						rsCode.Add("  addlw   ." + (255-operValueL+1));
+						// to lFalse; for k=10, a value of 10 gives 256. No value is below 0, so 0 goes to lFalse.
+						rsCode.Add(operValueL == 0 ? "  goto    " + lFalse : "  addlw   ." + (255-operValueL+1));
 						rsCode.Add("  btfsc   STATUS,C");
 						rsCode.Add("  goto    " + lFalse);
 					}else{
