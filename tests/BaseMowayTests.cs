@@ -46,6 +46,7 @@ namespace Tests
         [InlineData(":040010008C30080029\n:00000001FF\n")]  // bad checksum
         [InlineData(":040010008C30080028\n")]  // no end record
         [InlineData(":0241FE000000BF\n:00000001FF\n")]  // just below EEPROM: past the program words
+        [InlineData(":040010008C30080028\n\n:00000001FF\n")]  // a blank line
         public void RejectsABadHexFile(string hex)
         {
             Assert.Equal(1, Load(hex));

@@ -148,8 +148,10 @@ namespace base_moway {
             while ((lineAsText = file.ReadLine()) != null)
             {
                 // The first nonzero code from traducir stops the read and is returned. The file is
-                // closed on every return path.
-                int aux = traducir(lineAsText);
+                // closed on every return path. A line too short or not hex to be read is refused as 1.
+                int aux;
+                try { aux = traducir(lineAsText); }
+                catch (SystemException) { aux = 1; }
                 if (aux == 0) { }
                 else if (aux == 1)
                 {
