@@ -39,14 +39,14 @@ namespace CodeGenerator
 					//Inicio
 					case ElementType.Start:
 						//¿diagramas, y sobre todo, programa principal vacío?
-						if(element.Next == null)
+						if(GetNextElement(element) == null)
 							errors.Add(new DiagramError(ErrorType.Error, 
 								"400 El elemento de inicio no está conectado con otro elemento",
 								diagram.Name, element.GridLocation));
-						// Reached only when Next is set. GetNextElement skips arrow elements,
+						// Reached only when a block follows. GetNextElement skips arrow elements,
 						// so a start followed only by arrows and then End still counts as
 						// empty.
-						if(element.Next != null && GetNextElement(element).Type == ElementType.End)
+						if(GetNextElement(element) != null && GetNextElement(element).Type == ElementType.End)
 							//Subrutina vacia
 							errors.Add(new DiagramError(ErrorType.Warning, 
 								"101 La rutina " + diagram.Name + " está vacía",
@@ -59,7 +59,7 @@ namespace CodeGenerator
 							errors.Add(new DiagramError(ErrorType.Error, 
 								"401 El módulo no está conectado correctamente",
 								diagram.Name, element.GridLocation));
-						if(element.Next == null)
+						if(GetNextElement(element) == null)
 							errors.Add(new DiagramError(ErrorType.Error, 
 								"401 El módulo no está conectado correctamente",
 								diagram.Name, element.GridLocation));
@@ -169,10 +169,9 @@ namespace CodeGenerator
 		//Regresa el siguiente elemento, todo el código que corresponde a functions se "salta"
 		private Element GetNextElement(Element element)
 		{
-            // Precondition: element.Next is non-null and the chain of arrow elements reaches a
-            // non-arrow element; otherwise this throws.
+            // With no next element, or an arrow chain that stops before a block, this gives null.
             Element next = element.Next;
-			while(next.Type == ElementType.Arrow)
+			while(next != null && next.Type == ElementType.Arrow)
 				next = next.Next;
 			return next;
 		}
