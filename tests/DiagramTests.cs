@@ -177,6 +177,20 @@ namespace Tests
         }
 
         [Fact]
+        public void AModuleDroppedOnAnArrowWithNoSuccessorTakesItsPlace()
+        {
+            Diagram diagram = Load("Rutina1", "Start:4,0:null", "Arrow:4,1", "Link:4,0:4,1");
+            DiagramView view = new DiagramView(new Size(650, 450), diagram);
+            Insert(view, Tool.Module, 4, 1);
+
+            Element module = At(diagram, 4, 1);
+            Assert.Equal(ElementType.Module, module.Type);
+            Assert.Same(module, diagram.Start.Next);
+            Assert.Null(module.Next);
+            Assert.Equal(2, diagram.Elements.Count);
+        }
+
+        [Fact]
         public void ASavedDiagramLoadsBackTheSame()
         {
             string[] lines = { "Start:4,0:null", "Conditional:4,1:Infrared;Yes,No", "Module:4,2:null", "Arrow:5,1", "End:5,2", "Conditional:7,7:null", "Module:8,7:Pause;constant,5",

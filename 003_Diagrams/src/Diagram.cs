@@ -132,8 +132,9 @@ namespace Diagrams {
 			if (!File.Exists(filePath + "\\" + name + ".mwd"))
 				throw new DiagramException("402 Diagram file no exists");
 
+			StreamReader sr = null;
 			try {
-				StreamReader sr = new StreamReader(filePath + "\\" + name + ".mwd");
+				sr = new StreamReader(filePath + "\\" + name + ".mwd");
 				string parameters = sr.ReadLine();
 				string[] data = parameters.Split(':');
 
@@ -280,7 +281,9 @@ namespace Diagrams {
 				}
 			} catch {
 				// Any exception in the try block, including the numbered ones thrown above,
-				// reaches the caller as this single 403 error.
+				// reaches the caller as this single 403 error, with the file closed.
+				if (sr != null)
+					sr.Close();
 				throw new DiagramException("403 Diagram file format error");
 			}
 		}

@@ -479,9 +479,10 @@ namespace Diagrams
                             diagram.RemoveElements(insertManager.ElementsRemoved);
                             diagram.AddElements(insertManager.ElementsAdded);
                             // tool and status are set directly rather than through ChangeTool, so
-                            // the cursor shape set by ChangeTool is not reset here.
+                            // the cursor shape is set back here too.
                             tool = Tool.Cursor;
                             status = ToolStatus.Select;
+                            surface.Cursor = Cursors.Arrow;
                             if (statusChangedEvent != null)
                                 this.statusChangedEvent(this, status);
                             if (toolChangedEvent != null)

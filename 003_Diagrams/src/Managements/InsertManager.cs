@@ -102,6 +102,8 @@ namespace Diagrams.Managements
             // Resetting the last position makes the next ChangePosition redraw even if the pointer
             // has not moved.
             displacement = new Point(-1, -1);
+            // The new sprites start placeable, so the next blocked position dims them.
+            enabled = true;
             sprites.Clear();
             this.elements = elements;
             FloatElementSurface surface;
@@ -217,15 +219,16 @@ namespace Diagrams.Managements
                     else
                     {
                         // Replacing an arrow: every predecessor is linked to the module and
-                        // repointed from the arrow, then the arrow's successor is repointed,
-                        // before the cell swaps its element.
+                        // repointed from the arrow, then the arrow's successor, if it has one, is
+                        // repointed, before the cell swaps its element.
                         foreach (Element prev in ((Arrow)elementSurface.Element).Prev)
                         {
                             element.AddPrev(prev);
                             prev.UpdateNextReference(elementSurface.Element, element);
                         }
                         element.Next = elementSurface.Element.Next;
-                        elementSurface.Element.Next.UpdatePrevReference(elementSurface.Element, element);
+                        if (element.Next != null)
+                            elementSurface.Element.Next.UpdatePrevReference(elementSurface.Element, element);
                         element.Selected = false;
                         elementsAdded.Add(element);
                         // The replaced arrow is queued as removed so the caller can drop it from

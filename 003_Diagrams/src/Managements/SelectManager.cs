@@ -177,8 +177,8 @@ namespace Diagrams.Managements
         }
 
         /// <summary>
-        /// An outgoing arrow is added when its far end is also selected; the arrow's own Selected
-        /// flag is not set here.
+        /// An outgoing arrow is added when its far end is also selected; IsNextSelected sets the
+        /// arrow's own Selected flag.
         /// </summary>
         private void VerifyNextSelected(Element element)
         {

@@ -275,6 +275,7 @@ namespace Diagrams.Managements
 									if (SurfaceChanged != null)
 										SurfaceChanged(this);
 								}
+								conditionalForm.Dispose();
 
 								break;
 						}
