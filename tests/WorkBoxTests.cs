@@ -227,6 +227,25 @@ namespace Tests
             Assert.Equal(0, new base_moway_class().Soft_load(project.HexPath));
         }
 
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void NewOrOpenKeepsTheChangesWhoseSaveIsRefused(bool open)
+        {
+            DiagramTests.Insert(Ui.Get<DiagramView>(box, "diagramView"), Tool.End, 4, 2);
+            string path = Path.Combine(Path.GetTempPath(), new string('a', 60), "Robot.mwp");
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            Ui.AnswerFile(Ui.Get<SaveFileDialog>(box, "saveProjectDialog"), path);
+            using (Ui.Answer("bYes", "bOK"))
+                if (open)
+                    Open(WriteProject(Program));
+                else
+                    box.NewProject();
+
+            Assert.True(box.ProjectModified);
+            Assert.Equal(new[] { "Principal" }, project.RutineNames.Cast<string>());
+        }
+
         [Fact]
         public void SaveAsRefusesAPathOver62Characters()
         {

@@ -27,16 +27,17 @@ namespace MoWayGui.Boxes
 			// to sit on the frame.
 			Brush bDark = new SolidBrush(Color.FromArgb(0, 70, 150));
 			Brush bLight = new SolidBrush(Color.FromArgb(247, 247, 247));
+			Brush bUp = new SolidBrush(cUp), bDown = new SolidBrush(cDown);
 
 			Bitmap bmBackgroud = new Bitmap(width, height);
 			Graphics grBackgroud = Graphics.FromImage(bmBackgroud);
 
 			// The two strips fill the corners outside the rounded ellipses, so with 150x260 the
 			// top 15 px take cUp and the bottom 15 px take cDown.
-			grBackgroud.FillRectangle(new SolidBrush(cUp), new Rectangle(0, 0, width, 15));
+			grBackgroud.FillRectangle(bUp, new Rectangle(0, 0, width, 15));
 			// The height argument goes past the bitmap's bottom edge; drawing is clipped to the
 			// bitmap.
-			grBackgroud.FillRectangle(new SolidBrush(cDown), new Rectangle(0, height - 15, width, height));
+			grBackgroud.FillRectangle(bDown, new Rectangle(0, height - 15, width, height));
 
 			// Four 30 px circles give rounded corners of radius 15, which is why both rectangles
 			// below are inset by 15.
@@ -61,6 +62,12 @@ namespace MoWayGui.Boxes
 			// With height 260 this spans y=35 to 240 and width 148, joining the lower circles at
 			// y=227 and the top ones at y=20.
 			grBackgroud.FillRectangle(bLight, 1, 35, width - 2, height - 55);
+
+			grBackgroud.Dispose();
+			bDark.Dispose();
+			bLight.Dispose();
+			bUp.Dispose();
+			bDown.Dispose();
 
 			return bmBackgroud;
 		} 

@@ -332,13 +332,13 @@ namespace MoWayGui.Boxes
         {
             MessageForm messageForm;
 
-            // Declining the prompt discards the unsaved changes, because the project is reset in
-            // either case.
+            // Declining the prompt discards the unsaved changes; a save that is cancelled or
+            // refused keeps the project as it is.
             if (projectManager.ProjectModified)
             {
                 messageForm = new MessageForm("No se han guardado los cambios del proyecto.\r\n¿Desea guardarlos ahora?", "Nuevo proyecto", MessageFormIcon.Warning);
-                if (DialogResult.Yes == messageForm.ShowDialog())
-                    SaveProject();
+                if (DialogResult.Yes == messageForm.ShowDialog() && !SaveProject())
+                    return;
             }
             
             projectManager.NewProject();
@@ -356,8 +356,8 @@ namespace MoWayGui.Boxes
                 if (projectManager.ProjectModified)
                 {
                     messageForm = new MessageForm("No se han guardado los cambios del proyecto.\r\n¿Desea guardarlos ahora?", "Nuevo proyecto", MessageFormIcon.Warning);
-                    if (DialogResult.Yes == messageForm.ShowDialog())
-                        SaveProject();
+                    if (DialogResult.Yes == messageForm.ShowDialog() && !SaveProject())
+                        return;
                 }
 
                 // The chosen path is split at the last directory separator and the last dot into a folder
@@ -446,10 +446,10 @@ namespace MoWayGui.Boxes
                 int lastPoint = saveProjectDialog.FileName.LastIndexOf(Path.DirectorySeparatorChar);
                 int dot = saveProjectDialog.FileName.LastIndexOf('.');
 
-                // The save is refused when the last dot falls at index 62 or later, so the path
+                // The save is refused when the last dot falls after index 62, so the path
                 // without its extension must be at most 62 characters. For example, a 61-character
                 // folder plus "\\a.mwp" puts the dot at 63 and is rejected.
-                if (saveProjectDialog.FileName.LastIndexOf('.') >= 62)
+                if (saveProjectDialog.FileName.LastIndexOf('.') > 62)
                 {
                     MessageForm messageForm1 = new MessageForm("La ruta se excede de 62 caracteres", "Guardar proyecto", MessageFormIcon.Error);
                     messageForm1.ShowDialog();

@@ -130,8 +130,9 @@ namespace MoWayGui.Project {
 
         public ArrayList LoadProject(String filePath,String fileName) {
             if (!File.Exists(filePath+@"\"+fileName+".mwp")) {throw new ProjectManagerException("401 Project file no exists");}
+            StreamReader file = null;
             try {
-                StreamReader file = new StreamReader(filePath+@"\"+fileName+".mwp");
+                file = new StreamReader(filePath+@"\"+fileName+".mwp");
                 string[] s = file.ReadLine().Split(':');
                 if (s[0] == "Version") {
                     if (s[1] != "1.0") {
@@ -212,6 +213,8 @@ namespace MoWayGui.Project {
                 throw;
             } catch {
                 throw new ProjectManagerException("403 Project file format incorrect");
+            } finally {
+                if (file!=null) {file.Close();}
             }
         }
 
