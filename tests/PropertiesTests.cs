@@ -2,8 +2,10 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Properties;
+using Properties.PropStarts;
 using Xunit;
 
 namespace Tests
@@ -57,6 +59,66 @@ namespace Tests
             Assert.True(form.Visible);
         }
 
+        // A saved block whose operand names a variable no longer in the list asks for one.
+        [Theory]
+        [InlineData("Comparative;a,Bigger,gone,0")]
+        [InlineData("CompMoveInfo;Time,Bigger,gone,0,constant,0")]
+        [InlineData("CompMoveInfo;TotalDistance,Bigger,constant,0,gone,0")]
+        [InlineData("Assigment;a,gone,0")]
+        [InlineData("Math;a,Add,gone,0")]
+        [InlineData("Pause;gone,1")]
+        public void AMissingVariableKeepsTheDialogOpen(string line)
+        {
+            iProperty property = Parse(line);
+            ArrayList variables = new ArrayList { "a", "b" };
+            PropertiesForm form = property is iPropModule ? new PropertiesForm((iPropModule)property, variables, new ArrayList())
+                : new PropertiesForm((iPropConditional)property, variables, new ArrayList());
+            form.Show();
+            using (Ui.Answer("bOK"))
+                Ui.Click(Ui.Get<Button>(form, "bAccept"));
+
+            Assert.Equal(DialogResult.None, form.DialogResult);
+        }
+
+        // Sixteen variables, the most a program holds, run past the visible rows; the scroll bar at its end shows the last.
+        [Fact]
+        public void TheStartPanelScrollsToItsLastVariable()
+        {
+            ArrayList variables = new ArrayList();
+            for (int i = 0; i < 16; i++)
+                variables.Add("var" + i);
+            PropertiesForm form = new PropertiesForm(new PropStart(), variables, new ArrayList());
+            form.Show();
+            PropertiesPanel panel = Ui.Get<PropertiesPanel>(form, "actualPropPanel");
+            VScrollBar bar = Ui.Get<VScrollBar>(panel, "vScrollBar");
+            Panel inner = Ui.Get<Panel>(panel, "pInternal");
+            typeof(ScrollBar).GetMethod("OnScroll", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(bar,
+                new object[] { new ScrollEventArgs(ScrollEventType.ThumbPosition, 0, bar.Maximum - bar.LargeChange + 1) });
+
+            Assert.True(inner.Bottom <= Ui.Get<Panel>(panel, "panel1").Height);
+        }
+
+        // Names of one or two letters, which a project file can hold, are shown whole; a curve shows the side chosen.
+        [Theory]
+        [InlineData("CompSensor;Luminosity,Bigger,ab,0", "Luz>|ab...")]
+        [InlineData("CompMoveInfo;TotalDistance,Bigger,ab,0,h,0", "Km> h...,|ab...")]
+        [InlineData("AssignMoveInfo;ab,h,TotalDistance", "ab...,h...|CuentaKilo")]
+        [InlineData("AssignSensor;ab,RightOpto", "ab...=|Lin_Dch")]
+        [InlineData("Move;ab,Front,50,h,Back,50,True,constant,10,False,constant,1,True", "VEL_I: ab...|VEL_D:-h...")]
+        [InlineData("Curve;v,Back,0,Left,r,20,False,constant,1,True,d,1,False", "VEL:-v...  RAD: r...|DIR: Izq")]
+        public void ShortNamesAndTheSideAreShown(string line, string shown)
+        {
+            iProperty property = Parse(line);
+            string[] data = property is iPropModule ? ((iPropModule)property).DataShown() : ((iPropConditional)property).DataShown();
+            Assert.Equal(shown, string.Join("|", data));
+        }
+
+        static iProperty Parse(string line)
+        {
+            string[] parts = line.Split(new char[] { ';' }, 2);
+            return Property.GetProperty(parts[0], parts[1]);
+        }
+
         // Each kind's saved line reads back to the same line, and its code (comments and blank
         // lines left out, spacing collapsed) for its main settings.
         [Theory]
@@ -73,8 +135,8 @@ namespace Tests
         [InlineData("ResetMoveInfo;True,False,False,True", "movlw RST_T|movwf MOT_RST_COM|call MOT_RST|movlw RST_KM|movwf MOT_RST_COM|call MOT_RST")]
         [InlineData("Math;a,Sub,b,0", "movf b,W|subwf a,F")]
         [InlineData("Leds;LeftUp,Blink", "call LED_TOP_GREEN_ON_OFF")]
-        [InlineData("Pause;constant,20", "movlw .20|movwf AUX_00|decfsz AUX_00,F|goto $+2|goto $+3|call Delay_50ms|goto $-4")]
-        [InlineData("Pause;v,0", "movfw v|movwf AUX_00|decfsz AUX_00,F|goto $+2|goto $+3|call Delay_50ms|goto $-4")]
+        [InlineData("Pause;constant,20", "movlw .20|movwf AUX_00|goto $+4|decfsz AUX_00,F|goto $+2|goto $+3|call Delay_50ms|goto $-4")]
+        [InlineData("Pause;v,0", "movfw v|movwf AUX_00|goto $+4|decfsz AUX_00,F|goto $+2|goto $+3|call Delay_50ms|goto $-4")]
         [InlineData("Subrutine;sub1", "call sub1")]
         [InlineData("Comparative;a,Bigger,constant,10", "movfw a|addlw .245|btfss STATUS,C|goto F")]
         [InlineData("CompSensor;Luminosity,Equal,b,0", "call SEN_LIGHT|movfw SEN_LIGHT_P|subwf b,W|btfss STATUS,Z|goto F")]
@@ -85,8 +147,7 @@ namespace Tests
         [InlineData("Opto;Undefined,Black", "call SEN_LINE_DIG|btfss SEN_LINE_R,0|goto F")]
         public void SavedLinesReadBackAndGenerateCode(string line, string code)
         {
-            string[] parts = line.Split(new char[] { ';' }, 2);
-            iProperty property = Property.GetProperty(parts[0], parts[1]);
+            iProperty property = Parse(line);
 
             Assert.Equal(line, property.GetPropertiesLine());
             Assert.Equal(code, string.Join("|", Code(property)));
@@ -99,9 +160,9 @@ namespace Tests
                 .Select(l => string.Join(" ", l.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries))).ToArray();
         }
 
-        // The comparison's instructions worked through with operand one (a, or the distance in
+        // The block's instructions worked through with operand one (a, or the distance in
         // MOT_STATUS_DATA_1:MOT_STATUS_DATA_0) and operand two (b, with h as its high byte):
-        // it holds when it runs off the end, not when it reaches goto F. A literal keeps its low byte, as the assembler does.
+        // a comparison holds when it runs off the end, not when it reaches goto F. A literal keeps its low byte, as the assembler does.
         [Theory]
         [InlineData("Comparative;a,Smaller,b,0", 5, 5, false)]
         [InlineData("Comparative;a,Smaller,b,0", 4, 5, true)]
@@ -121,16 +182,24 @@ namespace Tests
         [InlineData("CompMoveInfo;TotalDistance,Smaller,constant,0,constant,2", 512, 0, false)]
         public void ComparisonsHoldAsTheirOperatorSays(string line, int one, int two, bool holds)
         {
-            Assert.Equal(holds, Holds(line, one, two));
+            Assert.Equal(holds, Run(line, one, two) >= 0);
         }
 
-        static bool Holds(string line, int one, int two)
+        [Theory]
+        [InlineData("Pause;constant,1", 0, 1)]
+        [InlineData("Pause;a,0", 3, 3)]
+        public void APauseCallsItsDelayOncePerStep(string line, int a, int delays)
         {
-            string[] parts = line.Split(new char[] { ';' }, 2);
-            string[] code = Code(Property.GetProperty(parts[0], parts[1])).SkipWhile(l => !l.StartsWith("movfw")).ToArray();
+            Assert.Equal(delays, Run(line, a, 0));
+        }
+
+        // The calls made on the way when it runs off the end, -1 at goto F.
+        static int Run(string line, int one, int two)
+        {
+            string[] code = Code(Parse(line));
             Dictionary<string, int> f = new Dictionary<string, int> { { "a", one }, { "MOT_STATUS_DATA_0", one & 255 },
                 { "MOT_STATUS_DATA_1", one >> 8 }, { "b", two & 255 }, { "h", two >> 8 } };
-            int w = 0;
+            int w = 0, calls = 0;
             bool c = false, z = false;
             for (int pc = 0; pc < code.Length; pc++)
             {
@@ -138,15 +207,18 @@ namespace Tests
                 int k = i[1].StartsWith(".") ? int.Parse(i[1].Substring(1)) & 255 : f.ContainsKey(i[1]) ? f[i[1]] : 0;
                 switch (i[0])
                 {
-                    case "movfw": w = k; break;
+                    case "movlw": case "movfw": w = k; break;
+                    case "movwf": f[i[1]] = w; break;
+                    case "decfsz": f[i[1]] = (k + 255) & 255; if (f[i[1]] == 0) pc++; break;
+                    case "call": calls++; break;
                     case "addlw": c = w + k > 255; w = (w + k) & 255; z = w == 0; break;
                     case "sublw": case "subwf": c = k >= w; w = (k - w) & 255; z = w == 0; break;
                     case "btfss": case "btfsc": if ((i[2] == "C" ? c : z) == (i[0] == "btfss")) pc++; break;
-                    case "goto": if (i[1] == "F") return false; pc += int.Parse(i[1].Substring(1)) - 1; break;
+                    case "goto": if (i[1] == "F") return -1; pc += int.Parse(i[1].Substring(1)) - 1; break;
                     default: throw new InvalidOperationException(code[pc]);
                 }
             }
-            return true;
+            return calls;
         }
     }
 }

@@ -190,11 +190,10 @@ namespace Properties.PropConditionals
 				case MoveInfo.Time: slVar = "Tiempo"; break;
 				case MoveInfo.TotalDistance: 	
 					slVar = "Km"; 
-					// Only TotalDistance shows the high operand; a variable name shorter than
-					// three characters makes Substring throw.
+					// Only TotalDistance shows the high operand.
 					if(operVariableH == "constant")
 						srOperH = " " + Convert.ToString(operValueH) + ",";
-					else srOperH = " " + operVariableH.Substring(0,3) + "...,";
+					else srOperH = " " + operVariableH.Substring(0,Math.Min(3,operVariableH.Length)) + "...,";
 					break;
 				case MoveInfo.LeftDistance: slVar = "Dist_Izq"; break;
 				case MoveInfo.LeftSpeed: slVar = "Vel_Izq"; break;
@@ -204,10 +203,9 @@ namespace Properties.PropConditionals
 				
 			}
 			
-			// A variable name shorter than three characters makes Substring throw here.
 			if(operVariableL == "constant")
 				srOperL = Convert.ToString(operValueL);
-			else srOperL = operVariableL.Substring(0,3) + "...";
+			else srOperL = operVariableL.Substring(0,Math.Min(3,operVariableL.Length)) + "...";
 
 			return new string[] {slVar + slComp + srOperH, srOperL};
 		}

@@ -129,11 +129,15 @@ namespace Properties.PropConditionals
             string operL="constant";
             string operH="constant";
 
+            if (cbOperVariableL.SelectedIndex == -1)
+                throw new PropertiesException("400 La configuración no es correcta");
             if (cbOperVariableL.SelectedIndex != 0)
                 operL = cbOperVariableL.SelectedItem.ToString();
 
             if (cbMoveInformation.SelectedIndex == 6)
             {
+                if (cbOperVariableH.SelectedIndex == -1)
+                    throw new PropertiesException("400 La configuración no es correcta");
                 if (cbOperVariableH.SelectedIndex != 0)
                     operH = cbOperVariableH.SelectedItem.ToString();
             }

@@ -174,7 +174,7 @@ namespace Properties.PropConditionals
             if (this.operVariable == "constant")
                 data2 = Convert.ToString(this.operValue);
             else
-                data2 = this.operVariable.Substring(0, 3) + "...";
+                data2 = this.operVariable.Substring(0, Math.Min(3, this.operVariable.Length)) + "...";
             string[] datos = new string[2];
             datos[0] = data + data3;
             datos[1] = data2;
@@ -305,8 +305,8 @@ namespace Properties.PropConditionals
                     if (OperVariable == "constant")
                     {
                         // Adding 256 - OperValue carries when W >= OperValue, so a set C means
-                        // "not smaller". For OperValue 0 the literal is 256.
-                        codigoDevuelto.Add("  addlw   ." + (255 - OperValue + 1));
+                        // "not smaller". No value is below 0, so 0 goes to lFalse.
+                        codigoDevuelto.Add(OperValue == 0 ? "  goto    " + lFalse : "  addlw   ." + (255 - OperValue + 1));
                         codigoDevuelto.Add("  btfsc   STATUS,C");
                         codigoDevuelto.Add("  goto    " + lFalse);
                     }

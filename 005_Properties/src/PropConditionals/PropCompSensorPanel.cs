@@ -42,7 +42,7 @@ namespace Properties.PropConditionals
 			foreach (string st in variables)
 				cbOperVariable.Items.Add(st);
 			cbOperVariable.SelectedIndex = property.OperVariable == "constant" ? 0 : cbOperVariable.Items.IndexOf(property.OperVariable);
-			// The value goes in before the comparison, whose "<" and "<=" raise the minimum to 1.
+			// The value goes in before the comparison, whose "<" raises the minimum to 1.
 			nudOperValue.Value = property.OperValue;
 			// The lists keep the order of Sensors and of Comparative: >, >=, <, <=, ==, !=.
 			cbSensor.SelectedIndex = (int)property.Sensor;
@@ -51,8 +51,8 @@ namespace Properties.PropConditionals
 
 		private void cbComparative_SelectedIndexChanged(object sender, EventArgs e)
 		{
-			// As in the comparative panel, "<" and "<=" need a constant of at least 1.
-			if (cbComparative.SelectedIndex == 2 || cbComparative.SelectedIndex == 3)
+			// As in the comparative panel, "<" needs a constant of at least 1.
+			if (cbComparative.SelectedIndex == 2)
 				nudOperValue.Minimum = 1;
 			else
 				nudOperValue.Minimum = 0;

@@ -246,8 +246,8 @@ namespace Properties.PropConditionals
 					if (oper2Variable == "constant")
 					{
 						// Adding 256-K sets carry once W >= K. With K=10, W=9 gives 255 (no carry,
-						// true) and W=10 gives 256 (carry, false).
-						code.Add("  addlw   ."+(255-oper2Value+1));
+						// true) and W=10 gives 256 (carry, false). No value is below 0, so 0 goes to lFalse.
+						code.Add(oper2Value==0 ? "  goto    "+lFalse : "  addlw   ."+(255-oper2Value+1));
 						code.Add("  btfsc   STATUS,C");
 						code.Add("  goto    "+lFalse);
 					}

@@ -201,7 +201,7 @@ namespace Properties.PropConditionals
 			else
 				cbOpe2Variable.SelectedItem = property.Oper2Variable;
 			// Setting Value throws if it lies outside Minimum..Maximum, which is 0..255 here, or
-			// 1..255 once "<" or "<=" is selected.
+			// 1..255 once "<" is selected.
 			nudOpe2Value.Value = (Decimal)property.Oper2Value;
 		}
 		
@@ -219,9 +219,9 @@ namespace Properties.PropConditionals
 		{
 			String ope1Variable = "";
 			String ope2Variable = "constant";
-			// The first operand has no default entry, so the panel refuses to save until a
-			// variable is chosen.
-			if(cbOpe1Variable.SelectedIndex==-1)
+			// The first operand has no default entry, and a stored second operand may be missing
+			// from the list, so the panel refuses to save until a variable is chosen.
+			if(cbOpe1Variable.SelectedIndex==-1 || cbOpe2Variable.SelectedIndex==-1)
 				throw new PropertiesException("400 La configuración no es correcta");
 			ope1Variable = cbOpe1Variable.SelectedItem.ToString();
 			// Index 0 stores the marker "constant"; any other selection stores the variable name.
@@ -241,8 +241,8 @@ namespace Properties.PropConditionals
 		void CbComparativeSelectedIndexChanged(object sender, EventArgs e)
 		{
 			// Because the constant cannot go below 0, "< 0" would never hold, so the lower bound
-			// is raised to 1 for "<" and "<=".
-			if(cbComparative.Text=="<" || cbComparative.Text=="<=")
+			// is raised to 1 for "<".
+			if(cbComparative.Text=="<")
 				nudOpe2Value.Minimum = 1;
 			else
 				nudOpe2Value.Minimum = 0;

@@ -127,9 +127,7 @@ namespace Properties.PropModules
             string data = "";
             string data2 = "";
             string data3 = "";
-            // Substring(0, 3) throws ArgumentOutOfRangeException for names shorter than three
-            // characters, including the empty default.
-            data = this.variableL.Substring(0, 3) + "...";
+            data = this.variableL.Substring(0, Math.Min(3, this.variableL.Length)) + "...";
             switch (this.moveInfo)
             {
                 case MoveInfo.Time:
@@ -139,7 +137,7 @@ namespace Properties.PropModules
                     data3 = "CuentaKilo";
                     // Only TotalDistance shows the high variable, because it is the only kind that
                     // writes one.
-                    data2 = this.variableH.Substring(0, 3) + "...";
+                    data2 = this.variableH.Substring(0, Math.Min(3, this.variableH.Length)) + "...";
                     break;
                 case MoveInfo.LeftDistance:
                     data3 = "Dist_Izq";

@@ -104,9 +104,7 @@ namespace Properties.PropModules
             string data = "";
             string data2 = "";
 
-            // Throws ArgumentOutOfRangeException when the variable name is shorter than three
-            // characters, including the empty default.
-            data = this.variable.Substring(0, 3) + "...=";
+            data = this.variable.Substring(0, Math.Min(3, this.variable.Length)) + "...=";
 
             switch (this.sensor)
             {

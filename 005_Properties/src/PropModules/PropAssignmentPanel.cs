@@ -69,9 +69,9 @@ namespace Properties.PropModules
         public override void UpdateProperties()
         {
             string valueVariable = "constant";
-            // cbValor needs no check: Load always selects an item, and index 0 keeps the constant
-            // marker.
-            if (cbVariable.SelectedIndex == -1)
+            // Index 0 of cbValor keeps the constant marker; a stored name missing from the list
+            // leaves no item chosen.
+            if (cbVariable.SelectedIndex == -1 || cbValor.SelectedIndex == -1)
             {
                 throw new PropertiesException("This variable must be assigned");
             }

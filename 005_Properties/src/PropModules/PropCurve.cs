@@ -219,10 +219,6 @@ namespace Properties.PropModules
             return image;
         }
 
-        /// <summary>
-        /// The label shows the opposite side of MoveSide: Left shows "Dch", Right shows "Izq". A
-        /// variable name shorter than three characters makes Substring throw.
-        /// </summary>
         public string[] DataShown()
         {
             string data = "";
@@ -234,15 +230,15 @@ namespace Properties.PropModules
             if (this.speedVariable == "constant")
                 data += speedValue.ToString();
             else
-                data = data + this.speedVariable.Substring(0, 3) + "...";
+                data = data + this.speedVariable.Substring(0, Math.Min(3, this.speedVariable.Length)) + "...";
             if (this.radioVariable == "constant")
                 data = data + "  RAD: " + this.radioValue.ToString();
             else
-                data = data + "  RAD: " + this.radioVariable.Substring(0, 3) + "...";
+                data = data + "  RAD: " + this.radioVariable.Substring(0, Math.Min(3, this.radioVariable.Length)) + "...";
             if (this.moveSide == MoveSide.Left)
-                data2 = "DIR: Dch";
-            else
                 data2 = "DIR: Izq";
+            else
+                data2 = "DIR: Dch";
             string[] datos = new string[2];
             datos[0] = data;
             datos[1] = data2;

@@ -83,9 +83,9 @@ namespace Properties.PropModules
 		{
 			string oper1Variable;
 			string oper2Variable="constant";
-			// With no target variable chosen the settings are rejected before SelectedItem, which
-			// is null then, is read.
-			if (cbOper1Variable.SelectedIndex==-1)
+			// With no target variable or second operand chosen the settings are rejected before
+			// SelectedItem, which is null then, is read.
+			if (cbOper1Variable.SelectedIndex==-1 || cbOper2Variable.SelectedIndex==-1)
 				throw new PropertiesException("400 La configuración no es correcta");
 			oper1Variable=cbOper1Variable.SelectedItem.ToString();
 				

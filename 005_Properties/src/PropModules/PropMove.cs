@@ -203,14 +203,13 @@ namespace Properties.PropModules
             string rightData = "";
             if (leftDirection == MoveDirection.Back) leftData = "VEL_I:-";
             else leftData = "VEL_I: ";
-            // Variable names are cut to three characters plus "..."; a name shorter than three
-            // characters makes Substring throw.
+            // Variable names are cut to three characters plus "...".
             if (leftVariable == "constant") leftData += leftValue.ToString();
-            else leftData += leftVariable.Substring(0, 3) + "...";
+            else leftData += leftVariable.Substring(0, Math.Min(3, leftVariable.Length)) + "...";
             if (rightDirection == MoveDirection.Back) rightData += "VEL_D:-";
             else rightData += "VEL_D: ";
             if (rightVariable == "constant") rightData += rightValue.ToString();
-            else rightData += rightVariable.Substring(0, 3) + "...";
+            else rightData += rightVariable.Substring(0, Math.Min(3, rightVariable.Length)) + "...";
 
             string[] data = { leftData, rightData };
             return data;

@@ -85,8 +85,9 @@ namespace Properties.PropModules
 			{
 				codigo.Add("  movlw   ."+Value);
 				codigo.Add("  movwf   AUX_00");
-				// The $+2, $+3 and $-4 jumps count instructions, so adding or removing a line
-				// inside the loop breaks them.
+				// The $+4, $+2, $+3 and $-4 jumps count instructions, so adding or removing a line
+				// inside the loop breaks them. $+4 enters at the call, so a value of N waits N steps.
+				codigo.Add("  goto    $+4");
 				codigo.Add("  decfsz  AUX_00,F");
 				codigo.Add("  goto    $+2");
 				codigo.Add("  goto    $+3");
@@ -97,6 +98,7 @@ namespace Properties.PropModules
 			{
 				codigo.Add("  movfw   "+Variable);
 				codigo.Add("  movwf   AUX_00");
+				codigo.Add("  goto    $+4");
 				codigo.Add("  decfsz  AUX_00,F");
 				codigo.Add("  goto    $+2");
 				codigo.Add("  goto    $+3");

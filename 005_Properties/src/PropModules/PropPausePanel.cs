@@ -81,6 +81,8 @@ namespace Properties.PropModules
 		{
 			string time="constant";
 			
+			if (cbTime.SelectedIndex==-1)
+				throw new PropertiesException("400 La configuración no es correcta");
 			if (cbTime.SelectedIndex!=0)
 				time= cbTime.SelectedItem.ToString();
 		property.Update(time, Convert.ToInt32(nudTime.Value));

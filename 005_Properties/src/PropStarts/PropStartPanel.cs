@@ -100,6 +100,7 @@ namespace Properties.PropStarts
 			this.vScrollBar.Name = "vScrollBar";
 			this.vScrollBar.Size = new System.Drawing.Size(17, 150);
 			this.vScrollBar.TabIndex = 0;
+			this.vScrollBar.Scroll += new System.Windows.Forms.ScrollEventHandler(this.vScrollBar_Scroll);
 			// 
 			// PropStartPanel
 			// 
@@ -149,6 +150,15 @@ namespace Properties.PropStarts
 			// The inner panel height grows with the list: 5 variables give 100 pixels, and none
 			// gives 0.
 			this.pInternal.Size= new Size(150, 20*this.variables.Count);
+			// At the bar's end the inner panel's bottom meets the visible area's.
+			this.vScrollBar.LargeChange = this.panel1.Height;
+			this.vScrollBar.Maximum = this.pInternal.Bottom;
+		}
+
+		private void vScrollBar_Scroll(object sender, ScrollEventArgs e)
+		{
+			// 3 is the inner panel's top in the designer.
+			this.pInternal.Top = 3 - e.NewValue;
 		}
 	}
 }
