@@ -216,7 +216,7 @@ namespace base_moway {
                     int dir = ushort.Parse(direccion, System.Globalization.NumberStyles.AllowHexSpecifier) / 2;
                     int bytes = ushort.Parse(num_bytes, System.Globalization.NumberStyles.AllowHexSpecifier);
 
-                    char[] linea2 = linea.ToCharArray();
+                    char[] caracteres = linea.ToCharArray();
                     // Byte addresses from 4224*4 (16896, 0x4200) upward go to the EEPROM buffer.
                     // Word index 8448 maps to datos[0], so byte address 0x4210 (word 8456) lands
                     // in datos[8].
@@ -225,12 +225,12 @@ namespace base_moway {
                         // Los bytes de datos (direccion superior a 4224*4)
                         for (int cont = 0; cont < bytes / 2; cont++)
                         {
-                            by[0] = (byte)linea2[9 + cont * 4];
-                            by[1] = (byte)linea2[10 + cont * 4];
-                            String bytes2 = System.Text.Encoding.ASCII.GetString(by);
+                            by[0] = (byte)caracteres[9 + cont * 4];
+                            by[1] = (byte)caracteres[10 + cont * 4];
+                            String hex = System.Text.Encoding.ASCII.GetString(by);
                             try
                             {
-                                datos[dir - 8448 + cont] = byte.Parse(bytes2, System.Globalization.NumberStyles.AllowHexSpecifier);
+                                datos[dir - 8448 + cont] = byte.Parse(hex, System.Globalization.NumberStyles.AllowHexSpecifier);
                             }
                             catch (System.IndexOutOfRangeException)
                             {
@@ -246,14 +246,14 @@ namespace base_moway {
                             // Intel HEX stores each word low byte first, so the four hex
                             // characters are swapped into high-then-low order before parsing; for
                             // example "8C30" becomes "308C", giving 0x308C.
-                            word[2] = (byte)linea2[9 + cont * 4];
-                            word[3] = (byte)linea2[10 + cont * 4];
-                            word[0] = (byte)linea2[11 + cont * 4];
-                            word[1] = (byte)linea2[12 + cont * 4];
-                            String bytes2 = System.Text.Encoding.ASCII.GetString(word);
+                            word[2] = (byte)caracteres[9 + cont * 4];
+                            word[3] = (byte)caracteres[10 + cont * 4];
+                            word[0] = (byte)caracteres[11 + cont * 4];
+                            word[1] = (byte)caracteres[12 + cont * 4];
+                            String hex = System.Text.Encoding.ASCII.GetString(word);
                             try
                             {
-                                programa[dir + cont] = ushort.Parse(bytes2, System.Globalization.NumberStyles.AllowHexSpecifier);
+                                programa[dir + cont] = ushort.Parse(hex, System.Globalization.NumberStyles.AllowHexSpecifier);
                             }
                             catch (System.IndexOutOfRangeException)
                             {
@@ -289,7 +289,7 @@ namespace base_moway {
             }
             // This is the two's complement of the low byte of the sum. For ":00000001FF" the sum
             // is 1, so 256-1 gives 0xFF. A sum that is a multiple of 256 wraps to 0.
-            sum = (byte)((byte)(256 - sum));
+            sum = (byte)(256 - sum);
             if (sum == check) return true;
             return false;
         }
@@ -507,18 +507,18 @@ namespace base_moway {
             {
                 // Mono reads the name when first asked, so a process that has ended since the list
                 // was taken throws; it is skipped.
-                try { string nombre = ListaProces[c].ProcessName; } catch (InvalidOperationException) { continue; }
+                try { _ = ListaProces[c].ProcessName; } catch (InvalidOperationException) { continue; }
                 // Compara si el programa seleccionado es el mismo
                 if (ListaProces[c].ProcessName.Length >= 5)
                 {
                     // The comparison is case-sensitive on the first five characters. The length
                     // check keeps the five index lookups inside the name.
-                    bool er = (ListaProces[c].ProcessName[0] == System.Convert.ToChar("M") &&
+                    bool esMoway = (ListaProces[c].ProcessName[0] == System.Convert.ToChar("M") &&
                         ListaProces[c].ProcessName[1] == System.Convert.ToChar("o") &&
                         ListaProces[c].ProcessName[2] == System.Convert.ToChar("w") &&
                         ListaProces[c].ProcessName[3] == System.Convert.ToChar("a") &&
                         ListaProces[c].ProcessName[4] == System.Convert.ToChar("y"));
-                    if (er == true)
+                    if (esMoway == true)
                     {
                         cont = cont + 1;
                         return false;
