@@ -69,8 +69,8 @@ namespace CodeGenerator
 								diagram.Name, element.GridLocation));
 						// Only a module calling its own diagram by name is flagged. The
 						// property-type test guards the cast to PropSubrutine.
-						if(element.PropertiesDefined && (((iProperty)((Module)element).Properties).Type == PropertyType.Subrutine))
-							if(diagram.Name == (((PropSubrutine)((((Module)element).Properties)))).Subrutine)
+						if(element.PropertiesDefined && ((Module)element).Properties.Type == PropertyType.Subrutine)
+							if(diagram.Name == ((PropSubrutine)((Module)element).Properties).Subrutine)
 								errors.Add(new DiagramError(ErrorType.Warning, 
 									"407 El módulo hace una llamada recursiva",
 									diagram.Name, element.GridLocation));
@@ -115,7 +115,7 @@ namespace CodeGenerator
 			if(subrutine && !endFound)
 				errors.Add(new DiagramError(ErrorType.Error, 
 					"406 La subrutina debe contener un elemento de fin",
-					diagram.Name, ((Start)diagram.Start).GridLocation));
+					diagram.Name, diagram.Start.GridLocation));
 			return errors;
 		}
 
@@ -210,7 +210,7 @@ namespace CodeGenerator
 			if(!subrutine)
 			{
 				//Si es el programa principal, el primer elemento siempre es diferente
-				if(((Start)element).PropertiesDefined)
+				if(element.PropertiesDefined)
 				{
 					// Main's start code gets no label; control reaches it by falling through from
 					// INIT and the setup calls.
@@ -223,7 +223,7 @@ namespace CodeGenerator
 			else
 			{
 				//Si es una subrutina, el elemento de inicio se puede ignorar
-				if(((Start)element).PropertiesDefined)
+				if(element.PropertiesDefined)
 				{
 					diagramCode.AddRange(GeneralCodes.GetLabel(diagram.Name));
 					diagramCode.AddRange(((Start)element).GetCode());
