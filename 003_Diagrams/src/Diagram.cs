@@ -10,7 +10,7 @@ namespace Diagrams {
 		private static readonly int[] width = new int[] { 40, 80, 120 };
 		private static readonly int[] height = new int[] { 30, 60, 90 };
 		private Size gridSize;
-		private Diagram.DiagramModifiedEvent p;
+		private Diagram.DiagramModifiedEvent diagramModified;
 
 		public ArrayList Elements {
 			get {
@@ -26,8 +26,8 @@ namespace Diagrams {
 			set {
 				name = value;
 				modified = true;
-				if (p != null)
-					p(this);
+				if (diagramModified != null)
+					diagramModified(this);
 			}
 		}
 
@@ -49,17 +49,17 @@ namespace Diagrams {
 		/// </summary>
 		public Size MinGridSize {
 			get {
-				Size width = new Size(1, 1);
+				Size size = new Size(1, 1);
 
 				foreach (Element element in elements) {
-					if (element.GridLocation.X + 1 > width.Width)
-						width.Width = element.GridLocation.X + 1;
+					if (element.GridLocation.X + 1 > size.Width)
+						size.Width = element.GridLocation.X + 1;
 
-					if (element.GridLocation.Y + 1 > width.Height)
-						width.Height = element.GridLocation.Y + 1;
+					if (element.GridLocation.Y + 1 > size.Height)
+						size.Height = element.GridLocation.Y + 1;
 				}
 
-				return width;
+				return size;
 			}
 		}
 
@@ -93,13 +93,13 @@ namespace Diagrams {
 		public event DiagramModifiedEvent DiagramModified {
 			add {
 				lock (this) {
-					p += value;
+					diagramModified += value;
 				}
 			}
 
 			remove {
 				lock (this) {
-					p -= value;
+					diagramModified -= value;
 				}
 			}
 		}
@@ -290,8 +290,8 @@ namespace Diagrams {
 
 		private void element_ElementModified(object sender) {
 			this.modified = true;
-			if (p != null)
-				p(this);
+			if (diagramModified != null)
+				diagramModified(this);
 		}
 
 		/// <summary>
@@ -327,8 +327,8 @@ namespace Diagrams {
 					element.ElementModified += new Element.ElementModifiedEvent(element_ElementModified);
 					this.elements.Add(element);
 					this.modified = true;
-					if (p != null)
-						p(this);
+					if (diagramModified != null)
+						diagramModified(this);
 				}
 			}
 		}
@@ -344,8 +344,8 @@ namespace Diagrams {
 				}
 
 				this.modified = true;
-				if (p != null)
-					p(this);
+				if (diagramModified != null)
+					diagramModified(this);
 			}
 		}
 
