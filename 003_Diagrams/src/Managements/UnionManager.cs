@@ -501,14 +501,14 @@ namespace Diagrams.Managements
 			{}
 
 			// Check if an arrow intersects other in the first leters.
-			int a;
+			int i;
 			// Index 0 is the origin marker. The new points must not cross cells already fixed in
 			// this route.
-			for (a = 1; a < arrowElements.Count; a++)
+			for (i = 1; i < arrowElements.Count; i++)
 			{
 				foreach (Point p in points)
 				{
-					if (p == ((Element)arrowElements[a]).GridLocation)
+					if (p == ((Element)arrowElements[i]).GridLocation)
 					{
 						return false;
 					}
@@ -516,32 +516,32 @@ namespace Diagrams.Managements
 			}
 
 			// Check if it is the first arrow to replace, or not.
-			a = 0;
+			i = 0;
 			if (!((ElementSurface) graphicGrid[initLocation.X, initLocation.Y]).IsEmpty ())
 			{
-				// A leading run of points that follows the arrows to be replaced is allowed. a
+				// A leading run of points that follows the arrows to be replaced is allowed. i
 				// ends at the first point that differs from them.
-				for(; a< points.Count && a < arrowReplace.Count; a++)
+				for(; i< points.Count && i < arrowReplace.Count; i++)
 				{
-					if ((Point)points[a] != ((Element)arrowReplace[a]).GridLocation)
+					if ((Point)points[i] != ((Element)arrowReplace[i]).GridLocation)
 						break;
 
 				}
 			}
 
 			// Check if an arrow to replace intersects with other element by grid points.
-			if (a == points.Count)
+			if (i == points.Count)
 				return false;
 
 			Element element;
-			for(; a < points.Count; a++)
+			for(; i < points.Count; i++)
 			{
-				element = ((ElementSurface) graphicGrid[((Point)points[a]).X, ((Point)points[a]).Y]).Element;
+				element = ((ElementSurface) graphicGrid[((Point)points[i]).X, ((Point)points[i]).Y]).Element;
 				if (element != null && !arrowReplace.Contains(element))
 				{
 					// Only the last cell may hold another block, and that block may not be a Start
 					// block.
-					if (a == points.Count -1)
+					if (i == points.Count -1)
 					{
 						if (element.Type == ElementType.Start)
 							return false;
