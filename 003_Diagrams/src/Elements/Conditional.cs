@@ -327,8 +327,8 @@ namespace Diagrams.Elements
             }
 
             SdlDotNet.Font font;//fonte usada para desenhar texto
-            int lineSpacing;
-            TextSprite pSurface;
+            int line;
+            TextSprite text;
 
             switch (sizeMode)
             { 
@@ -351,10 +351,10 @@ namespace Diagrams.Elements
 
                         // Each shown line is centred on x 60, 14 pixels below the previous one,
                         // starting at y 45.
-                        for (lineSpacing = 0; lineSpacing < properties.DataShown().Length; lineSpacing++)
+                        for (line = 0; line < properties.DataShown().Length; line++)
                         {
-                            pSurface = new TextSprite(properties.DataShown()[lineSpacing], font, Color.Black);
-                            image.Blit(pSurface, new Point(60 - pSurface.Width / 2, 45 + lineSpacing * 14));
+                            text = new TextSprite(properties.DataShown()[line], font, Color.Black);
+                            image.Blit(text, new Point(60 - text.Width / 2, 45 + line * 14));
                         }
                     }
                     break;
@@ -397,7 +397,7 @@ namespace Diagrams.Elements
         public override bool VariablesUsed(ArrayList variables)
         {
             if (properties != null)
-                return ((Properties.iProperty)properties).VariablesUsed(variables);
+                return properties.VariablesUsed(variables);
             else return false;
         }
 
