@@ -48,8 +48,7 @@ namespace Diagrams.Managements
 		/// </summary>
 		public ArrayList GetClipboard( )
 		{
-			ArrayList e = CloneClipboard( clipboardElements );
-			return e;
+			return CloneClipboard( clipboardElements );
 		}
 			
 		public void ClearClipboard( )
