@@ -435,15 +435,15 @@ namespace Diagrams
         }
         private void surface_MouseMove(object sender, System.Windows.Forms.MouseEventArgs e)
         {
-            Point gL = GetGridLocation(e.X, e.Y);
+            Point gridLocation = GetGridLocation(e.X, e.Y);
 
             switch (status)
             {
                 case ToolStatus.Insert:
-                    insertManager.ChangePosition(gL);
+                    insertManager.ChangePosition(gridLocation);
                     break;
                 case ToolStatus.Union:
-                    unionManager.ChangeGridLocation(gL);
+                    unionManager.ChangeGridLocation(gridLocation);
                     break;
             }
         }
@@ -463,18 +463,18 @@ namespace Diagrams
         {
             if (e.Button == MouseButtons.Left)
             {
-                Point gL = GetGridLocation(e.X, e.Y);
+                Point gridLocation = GetGridLocation(e.X, e.Y);
 
                 switch (status)
                 {
                     case ToolStatus.Select:
-                        selectManager.ChangeSelection(gL);
+                        selectManager.ChangeSelection(gridLocation);
                         break;
                     case ToolStatus.Insert:
                         // InsertElements returns true only on success. The diagram then swaps in
                         // the manager's removed and added lists, and the tool returns to the
                         // cursor. On failure the insert mode stays active.
-                        if (insertManager.InsertElements(gL))
+                        if (insertManager.InsertElements(gridLocation))
                         {
                             diagram.RemoveElements(insertManager.ElementsRemoved);
                             diagram.AddElements(insertManager.ElementsAdded);
@@ -492,7 +492,7 @@ namespace Diagrams
                     case ToolStatus.Union:
                         // Union mode stays active after each arrow so that several arrows can be
                         // drawn. A double click ends it.
-                        if (unionManager.InsertArrow(gL))
+                        if (unionManager.InsertArrow(gridLocation))
                         {
                             diagram.RemoveElements(unionManager.ElementsRemoved);
                             diagram.AddElements(unionManager.ElementsAdded);
@@ -505,10 +505,10 @@ namespace Diagrams
         {
             if (status == ToolStatus.Select)
             {
-                Point gL = GetGridLocation(e.X, e.Y);
+                Point gridLocation = GetGridLocation(e.X, e.Y);
                 // A double click on the 10-pixel margin gives (-1, -1), outside the grid, and finds
                 // no element.
-                Element element = gL.X == -1 ? null : ((ElementSurface)graphicsGrid[gL.X, gL.Y]).Element;
+                Element element = gridLocation.X == -1 ? null : ((ElementSurface)graphicsGrid[gridLocation.X, gridLocation.Y]).Element;
                 if (element != null)
                     if (selectManager.ElementsSelected.Count == 1 && element.Selected == true)
                         ViewElementSelectedProperties();
@@ -525,15 +525,15 @@ namespace Diagrams
                 if (toolChangedEvent != null)
                     this.toolChangedEvent(this, this.tool);
 
-                Point gL = GetGridLocation(e.X, e.Y);
-                Element element = gL.X == -1 ? null : ((ElementSurface)graphicsGrid[gL.X, gL.Y]).Element;
+                Point gridLocation = GetGridLocation(e.X, e.Y);
+                Element element = gridLocation.X == -1 ? null : ((ElementSurface)graphicsGrid[gridLocation.X, gridLocation.Y]).Element;
                 // An arrow cannot be selected, so it has no properties to open.
                 if (element != null && element.Type != ElementType.Arrow)
                 {
                     // If the element is not already selected, the selection is toggled first, so
                     // that ElementsSelected[0] refers to it in ViewElementSelectedProperties.
                     if (element.Selected == false)
-                        selectManager.ChangeSelection(gL);
+                        selectManager.ChangeSelection(gridLocation);
                     ViewElementSelectedProperties();
                 }
             }
