@@ -845,62 +845,62 @@ namespace Diagrams
         {
             ArrayList elementsRemoved = new ArrayList();
 
-            foreach (Element ES in selectManager.ElementsSelected)
+            foreach (Element element in selectManager.ElementsSelected)
             {
-                switch (ES.Type)
+                switch (element.Type)
                 {
                     case ElementType.Module:
-                        elementsRemoved.Add(ES);
-                        ((ElementSurface)graphicsGrid[ES.GridLocation.X, ES.GridLocation.Y]).Element = null;
+                        elementsRemoved.Add(element);
+                        ((ElementSurface)graphicsGrid[element.GridLocation.X, element.GridLocation.Y]).Element = null;
                         // The back-link on the successor is cut before the arrow chain is walked,
                         // so that the first arrow reaches zero predecessors and can be removed.
-                        if (ES.Next != null)
+                        if (element.Next != null)
                         {
-                            ES.Next.RemovePrev(ES);
-                            DeleteNextArrow(ES.Next, elementsRemoved);
-                            ES.Next = null;
+                            element.Next.RemovePrev(element);
+                            DeleteNextArrow(element.Next, elementsRemoved);
+                            element.Next = null;
                         }
                         // Each predecessor's forward link is cleared while Prev is being
                         // enumerated. RemoveAllPrev runs only after the loop, so the collection is
                         // not changed during enumeration.
-                        foreach (Element e in ES.Prev)
+                        foreach (Element e in element.Prev)
                         {
-                            e.RemoveNext(ES);
+                            e.RemoveNext(element);
                             DeletePrevArrow(e, elementsRemoved);
                         }
-                        ES.RemoveAllPrev();
+                        element.RemoveAllPrev();
                         break;
                     case ElementType.Conditional:
-                        elementsRemoved.Add(ES);
-                        ((ElementSurface)graphicsGrid[ES.GridLocation.X, ES.GridLocation.Y]).Element = null;
-                        if (((Conditional)ES).NextTrue != null)
+                        elementsRemoved.Add(element);
+                        ((ElementSurface)graphicsGrid[element.GridLocation.X, element.GridLocation.Y]).Element = null;
+                        if (((Conditional)element).NextTrue != null)
                         {
-                            ((Conditional)ES).NextTrue.RemovePrev(ES);
-                            DeleteNextArrow(((Conditional)ES).NextTrue, elementsRemoved);
-                            ((Conditional)ES).NextTrue = null;
+                            ((Conditional)element).NextTrue.RemovePrev(element);
+                            DeleteNextArrow(((Conditional)element).NextTrue, elementsRemoved);
+                            ((Conditional)element).NextTrue = null;
                         }
-                        if (((Conditional)ES).NextFalse != null)
+                        if (((Conditional)element).NextFalse != null)
                         {
-                            ((Conditional)ES).NextFalse.RemovePrev(ES);
-                            DeleteNextArrow(((Conditional)ES).NextFalse, elementsRemoved);
-                            ((Conditional)ES).NextFalse = null;
+                            ((Conditional)element).NextFalse.RemovePrev(element);
+                            DeleteNextArrow(((Conditional)element).NextFalse, elementsRemoved);
+                            ((Conditional)element).NextFalse = null;
                         }
-                        foreach (Element e in ES.Prev)
+                        foreach (Element e in element.Prev)
                         {
-                            e.RemoveNext(ES);
+                            e.RemoveNext(element);
                             DeletePrevArrow(e, elementsRemoved);
                         }
-                        ES.RemoveAllPrev();
+                        element.RemoveAllPrev();
                         break;
                     case ElementType.End:
-                        elementsRemoved.Add(ES);
-                        ((ElementSurface)graphicsGrid[ES.GridLocation.X, ES.GridLocation.Y]).Element = null;
-                        foreach (Element e in ES.Prev)
+                        elementsRemoved.Add(element);
+                        ((ElementSurface)graphicsGrid[element.GridLocation.X, element.GridLocation.Y]).Element = null;
+                        foreach (Element e in element.Prev)
                         {
-                            e.RemoveNext(ES);
+                            e.RemoveNext(element);
                             DeletePrevArrow(e, elementsRemoved);
                         }
-                        ES.RemoveAllPrev();
+                        element.RemoveAllPrev();
                         break;
                 }
             }
@@ -920,33 +920,33 @@ namespace Diagrams
         {
             ArrayList elementsRemoved = new ArrayList();
 
-            foreach (Element ES in selectManager.ElementsSelected)
+            foreach (Element element in selectManager.ElementsSelected)
             {
-                switch (ES.Type)
+                switch (element.Type)
                 {
                     case ElementType.Start:
                     case ElementType.Module:
 
-                        if (ES.Next != null && ES.Next.Selected)
+                        if (element.Next != null && element.Next.Selected)
                         {
-                            ES.Next.RemovePrev(ES);
-                            DisconnectNextArrow(ES.Next, elementsRemoved);
-                            ES.Next = null;
+                            element.Next.RemovePrev(element);
+                            DisconnectNextArrow(element.Next, elementsRemoved);
+                            element.Next = null;
                         }
                         break;
                     case ElementType.Conditional:
 
-                        if (((Conditional)ES).NextTrue != null && ((Conditional)ES).NextTrue.Selected)
+                        if (((Conditional)element).NextTrue != null && ((Conditional)element).NextTrue.Selected)
                         {
-                            ((Conditional)ES).NextTrue.RemovePrev(ES);
-                            DisconnectNextArrow(((Conditional)ES).NextTrue, elementsRemoved);
-                            ((Conditional)ES).NextTrue = null;
+                            ((Conditional)element).NextTrue.RemovePrev(element);
+                            DisconnectNextArrow(((Conditional)element).NextTrue, elementsRemoved);
+                            ((Conditional)element).NextTrue = null;
                         }
-                        if (((Conditional)ES).NextFalse != null && ((Conditional)ES).NextFalse.Selected)
+                        if (((Conditional)element).NextFalse != null && ((Conditional)element).NextFalse.Selected)
                         {
-                            ((Conditional)ES).NextFalse.RemovePrev(ES);
-                            DisconnectNextArrow(((Conditional)ES).NextFalse, elementsRemoved);
-                            ((Conditional)ES).NextFalse = null;
+                            ((Conditional)element).NextFalse.RemovePrev(element);
+                            DisconnectNextArrow(((Conditional)element).NextFalse, elementsRemoved);
+                            ((Conditional)element).NextFalse = null;
                         }
                         break;
                 }
