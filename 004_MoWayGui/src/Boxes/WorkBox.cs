@@ -374,20 +374,20 @@ namespace MoWayGui.Boxes
                     // is only renamed below.
                     for (int i = tabButtonList.Count - 1; i >= 1; i--)
                     {
-                        TabButton tabButton1 = (TabButton)tabButtonList[i];
-                        this.Controls.Remove(tabButton1);
-                        tabButtonList.Remove(tabButton1);
-                        UnregisterEvents(tabButton1);
+                        TabButton tabButton = (TabButton)tabButtonList[i];
+                        this.Controls.Remove(tabButton);
+                        tabButtonList.Remove(tabButton);
+                        UnregisterEvents(tabButton);
                     }
 
                     ((TabButton)tabButtonList[0]).RutineName = projectManager.MainRutine.Name;
 
                     foreach (Diagram diagram in projectManager.Subrutines)
                     {
-                        TabButton tabButton1 = new TabButton(tabButtonList.Count, diagram.Name, false);
-                        tabButtonList.Add(tabButton1);
-                        this.Controls.Add(tabButton1);
-                        RegisterEvents(tabButton1);
+                        TabButton tabButton = new TabButton(tabButtonList.Count, diagram.Name, false);
+                        tabButtonList.Add(tabButton);
+                        this.Controls.Add(tabButton);
+                        RegisterEvents(tabButton);
                     }
 
                     // BringToFront is called from the last tab back to tab 0, so each earlier tab
@@ -451,8 +451,8 @@ namespace MoWayGui.Boxes
                 // folder plus "\\a.mwp" puts the dot at 63 and is rejected.
                 if (saveProjectDialog.FileName.LastIndexOf('.') > 62)
                 {
-                    MessageForm messageForm1 = new MessageForm("La ruta se excede de 62 caracteres", "Guardar proyecto", MessageFormIcon.Error);
-                    messageForm1.ShowDialog();
+                    MessageForm messageForm = new MessageForm("La ruta se excede de 62 caracteres", "Guardar proyecto", MessageFormIcon.Error);
+                    messageForm.ShowDialog();
                     return false;
                 }
                 else
@@ -472,7 +472,7 @@ namespace MoWayGui.Boxes
         {
             AddRutineForm addRutineForm;
 
-            MessageForm messageForm1;
+            MessageForm messageForm;
 
             // AddRutineEnabled limits how many subroutines can exist, and the message below states
             // a maximum of 6.
@@ -490,21 +490,21 @@ namespace MoWayGui.Boxes
                     }
                     catch (MoWayGui.Project.ProjectManagerException)
                     {
-                        messageForm1 = new MessageForm("El nombre de la rutina es icnorrecto.\r\nEl nombre está asignado a otra rutina.", "Crear subrutina", MessageFormIcon.Error);
-                        messageForm1.ShowDialog();
+                        messageForm = new MessageForm("El nombre de la rutina es icnorrecto.\r\nEl nombre está asignado a otra rutina.", "Crear subrutina", MessageFormIcon.Error);
+                        messageForm.ShowDialog();
                     }
                 }
             }
             else
             {
-                messageForm1 = new MessageForm("No se pueden crear más subrutinas.\r\nEl número máximo de subrutinas por programa es de 6.", "Error", MessageFormIcon.Error);
-                messageForm1.ShowDialog();
+                messageForm = new MessageForm("No se pueden crear más subrutinas.\r\nEl número máximo de subrutinas por programa es de 6.", "Error", MessageFormIcon.Error);
+                messageForm.ShowDialog();
             }
         }
 
         public void LoadDiagram()
         {
-            MessageForm messageForm1;
+            MessageForm messageForm;
 
             if (projectManager.AddRutineEnabled)
             {
@@ -522,15 +522,15 @@ namespace MoWayGui.Boxes
                     }
                     catch
                     {
-                        messageForm1 = new MessageForm("No se ha podido cargar correctamente el diagrama", "Cargar diagrama", MessageFormIcon.Error);
-                        messageForm1.ShowDialog();
+                        messageForm = new MessageForm("No se ha podido cargar correctamente el diagrama", "Cargar diagrama", MessageFormIcon.Error);
+                        messageForm.ShowDialog();
                     }
                 }
             }
             else
             {
-                messageForm1 = new MessageForm("No se pueden crear más subrutinas.\r\nEl número máximo de subrutinas por programa es de 6.", "Error", MessageFormIcon.Error);
-                messageForm1.ShowDialog();
+                messageForm = new MessageForm("No se pueden crear más subrutinas.\r\nEl número máximo de subrutinas por programa es de 6.", "Error", MessageFormIcon.Error);
+                messageForm.ShowDialog();
             }
         }
 
