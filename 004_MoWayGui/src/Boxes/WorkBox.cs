@@ -363,11 +363,11 @@ namespace MoWayGui.Boxes
                 // The chosen path is split at the last directory separator and the last dot into a folder
                 // and a bare name. For example, "C:\\P\\robot.mwp" gives folder "C:\\P" and name
                 // "robot". This assumes the file name has both characters.
-                int lastPoint = openProjectDialog.FileName.LastIndexOf(Path.DirectorySeparatorChar);
+                int lastSeparator = openProjectDialog.FileName.LastIndexOf(Path.DirectorySeparatorChar);
                 int dot = openProjectDialog.FileName.LastIndexOf('.');
                 try
                 {
-                    ArrayList variables = projectManager.LoadProject(openProjectDialog.FileName.Substring(0, lastPoint), openProjectDialog.FileName.Substring(lastPoint + 1, dot - (lastPoint + 1)));
+                    ArrayList variables = projectManager.LoadProject(openProjectDialog.FileName.Substring(0, lastSeparator), openProjectDialog.FileName.Substring(lastSeparator + 1, dot - (lastSeparator + 1)));
 
                     // Tabs are removed from the end down to index 1 so the indices still to visit
                     // stay valid. Tab 0 always stays, because it belongs to the main routine and
@@ -443,7 +443,7 @@ namespace MoWayGui.Boxes
             {
                 // The path is split the same way as in OpenProject, into a folder and a name
                 // without the extension.
-                int lastPoint = saveProjectDialog.FileName.LastIndexOf(Path.DirectorySeparatorChar);
+                int lastSeparator = saveProjectDialog.FileName.LastIndexOf(Path.DirectorySeparatorChar);
                 int dot = saveProjectDialog.FileName.LastIndexOf('.');
 
                 // The save is refused when the last dot falls after index 62, so the path
@@ -457,7 +457,7 @@ namespace MoWayGui.Boxes
                 }
                 else
                 {
-                    projectManager.SaveProject(saveProjectDialog.FileName.Substring(0, lastPoint), saveProjectDialog.FileName.Substring(lastPoint + 1, dot - (lastPoint + 1)), diagramView.Variables);
+                    projectManager.SaveProject(saveProjectDialog.FileName.Substring(0, lastSeparator), saveProjectDialog.FileName.Substring(lastSeparator + 1, dot - (lastSeparator + 1)), diagramView.Variables);
                     if (ProjectNameChanged != null)
                         ProjectNameChanged(this, projectManager.ProjectName);
 
@@ -510,11 +510,11 @@ namespace MoWayGui.Boxes
             {
                 if (DialogResult.OK == openDiagramDialog.ShowDialog())
                 {
-                    int lastPoint = openDiagramDialog.FileName.LastIndexOf(Path.DirectorySeparatorChar);
+                    int lastSeparator = openDiagramDialog.FileName.LastIndexOf(Path.DirectorySeparatorChar);
                     int dot = openDiagramDialog.FileName.LastIndexOf('.');
                     try
                     {
-                        Diagram diagram = projectManager.LoadRutine(openDiagramDialog.FileName.Substring(0, lastPoint), openDiagramDialog.FileName.Substring(lastPoint + 1, dot - (lastPoint + 1)));
+                        Diagram diagram = projectManager.LoadRutine(openDiagramDialog.FileName.Substring(0, lastSeparator), openDiagramDialog.FileName.Substring(lastSeparator + 1, dot - (lastSeparator + 1)));
                         // The newly loaded diagram is taken as the last entry in Subrutines, not
                         // from the return value. LoadRutine adds a tab at the end, which matches
                         // that position.
