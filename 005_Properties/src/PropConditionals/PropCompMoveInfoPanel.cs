@@ -66,9 +66,9 @@ namespace Properties.PropConditionals
                 cbOperVariableH.SelectedItem = property.OperVariableH;
             nudOperValueH.Value = (decimal)property.OperValueH;
 
-            // Index 6 is the last movement entry and the only one that uses the auxiliary operand;
+            // TotalDistance is the last movement entry and the only one that uses the auxiliary operand;
             // the high-operand controls stay locked for the rest.
-            if (cbMoveInformation.SelectedIndex == 6)
+            if (cbMoveInformation.SelectedIndex == (int)MoveInfo.TotalDistance)
             {
                 cbOperVariableH.Enabled = true;
                 if (cbOperVariableH.SelectedIndex == 0)
@@ -82,13 +82,13 @@ namespace Properties.PropConditionals
 
         private void cbMoveInformation_SelectedIndexChanged(object sender, EventArgs e)
         {
-            // Indexes 1 and 2, the two speeds, cap the low operand at 100 rather than 255.
-            if (cbMoveInformation.SelectedIndex == 1 || cbMoveInformation.SelectedIndex == 2)
+            // The two speeds cap the low operand at 100 rather than 255.
+            if (cbMoveInformation.SelectedIndex == (int)MoveInfo.LeftSpeed || cbMoveInformation.SelectedIndex == (int)MoveInfo.RightSpeed)
                 nudOperValueL.Maximum = 100;
             else
                 nudOperValueL.Maximum = 255;
 
-            if (cbMoveInformation.SelectedIndex == 6)
+            if (cbMoveInformation.SelectedIndex == (int)MoveInfo.TotalDistance)
             {
                 cbOperVariableH.Enabled = true;
                 if (cbOperVariableH.SelectedIndex == 0)
@@ -114,7 +114,7 @@ namespace Properties.PropConditionals
         private void cbOperVariableH_SelectedIndexChanged(object sender, EventArgs e)
         {
             if (cbOperVariableH.SelectedIndex == 0)
-                if (cbMoveInformation.SelectedIndex == 6)
+                if (cbMoveInformation.SelectedIndex == (int)MoveInfo.TotalDistance)
                     nudOperValueH.Enabled = true;
                 else
                     nudOperValueH.Enabled = false;
@@ -134,14 +134,14 @@ namespace Properties.PropConditionals
             if (cbOperVariableL.SelectedIndex != 0)
                 operL = cbOperVariableL.SelectedItem.ToString();
 
-            if (cbMoveInformation.SelectedIndex == 6)
+            if (cbMoveInformation.SelectedIndex == (int)MoveInfo.TotalDistance)
             {
                 if (cbOperVariableH.SelectedIndex == -1)
                     throw new PropertiesException("400 La configuración no es correcta");
                 if (cbOperVariableH.SelectedIndex != 0)
                     operH = cbOperVariableH.SelectedItem.ToString();
             }
-            // The high numeric value is saved even when index 6 is not selected.
+            // The high numeric value is saved even when TotalDistance is not selected.
             property.Update((MoveInfo)cbMoveInformation.SelectedIndex, (Comparative)cbComparative.SelectedIndex, operL, Convert.ToInt32(nudOperValueL.Value), operH, Convert.ToInt32(nudOperValueH.Value));
         }
     }

@@ -52,7 +52,7 @@ namespace Properties.PropConditionals
 		private void cbComparative_SelectedIndexChanged(object sender, EventArgs e)
 		{
 			// As in the comparative panel, "<" needs a constant of at least 1.
-			if (cbComparative.SelectedIndex == 2)
+			if (cbComparative.SelectedIndex == (int)Comparative.Smaller)
 				nudOperValue.Minimum = 1;
 			else
 				nudOperValue.Minimum = 0;

@@ -157,7 +157,7 @@ namespace Properties.PropConditionals
         {
             // Index 2 is "No chequear"; a condition that checks neither sensor is rejected before
             // the property is touched, so the stored state is left unchanged on failure.
-            if( cbLeftInfrared.SelectedIndex == 2 && cbRightInfrared.SelectedIndex == 2 )throw new PropertiesException("Can't be both Indefined");
+            if( cbLeftInfrared.SelectedIndex == (int)InfraStatus.Undefined && cbRightInfrared.SelectedIndex == (int)InfraStatus.Undefined )throw new PropertiesException("Can't be both Indefined");
             // The cast relies on the combo box item order matching InfraStatus values: obstacle,
             // no obstacle, don't check.
             property.Update((InfraStatus)cbLeftInfrared.SelectedIndex, (InfraStatus)cbRightInfrared.SelectedIndex);

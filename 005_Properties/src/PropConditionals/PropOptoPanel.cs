@@ -35,7 +35,7 @@ namespace Properties.PropConditionals {
 		/// </summary>
 		public override void UpdateProperties() {
 			//validamos que la opcion seleccionada sea correcta
-			if( cbLeftOpto.SelectedIndex == 2 && cbRightOpto.SelectedIndex == 2 )
+			if( cbLeftOpto.SelectedIndex == (int)OptoStatus.Undefined && cbRightOpto.SelectedIndex == (int)OptoStatus.Undefined )
 				throw new PropertiesException( "Can't be both Indefined" );
 
 			this.property.Update( (OptoStatus)cbLeftOpto.SelectedIndex, (OptoStatus)cbRightOpto.SelectedIndex );

@@ -54,8 +54,8 @@ namespace Properties.PropModules
 
         private void cbValor_SelectedIndexChanged(object sender, EventArgs e)
         {
-            // Only index 6 needs a second destination variable.
-            if (cbMoveInformation.SelectedIndex == 6)
+            // Only TotalDistance needs a second destination variable.
+            if (cbMoveInformation.SelectedIndex == (int)MoveInfo.TotalDistance)
                 cbVariableH.Enabled = true;
             else
                 cbVariableH.Enabled = false;
@@ -63,14 +63,14 @@ namespace Properties.PropModules
 
         public override void UpdateProperties()
         {
-            // Stays empty unless index 6 is selected, so other movement types save an empty
+            // Stays empty unless TotalDistance is selected, so other movement types save an empty
             // auxiliary name.
             string variableH="";
 
             // -1 means nothing is selected; the target variable is required.
             if (cbVariableL.SelectedIndex == -1)
                 throw new PropertiesException("This variable must be assigned");
-            if (cbMoveInformation.SelectedIndex == 6)
+            if (cbMoveInformation.SelectedIndex == (int)MoveInfo.TotalDistance)
             {
                 if (cbVariableH.SelectedIndex == -1)
                     throw new PropertiesException("This variable must be assigned");
