@@ -58,13 +58,13 @@ namespace Properties.PropConditionals
                 cbOperVariableL.SelectedItem = property.OperVariableL;
             // Setting Value beyond Maximum makes NumericUpDown throw, so stored values must stay
             // within 0..255 and the current limit.
-            nudOperValueL.Value = (decimal)property.OperValueL;
+            nudOperValueL.Value = property.OperValueL;
 
             if (property.OperVariableH.Equals("constant"))
                 cbOperVariableH.SelectedIndex = 0;
             else
                 cbOperVariableH.SelectedItem = property.OperVariableH;
-            nudOperValueH.Value = (decimal)property.OperValueH;
+            nudOperValueH.Value = property.OperValueH;
 
             // TotalDistance is the last movement entry and the only one that uses the auxiliary operand;
             // the high-operand controls stay locked for the rest.

@@ -202,7 +202,7 @@ namespace Properties.PropConditionals
 				cbOpe2Variable.SelectedItem = property.Oper2Variable;
 			// Setting Value throws if it lies outside Minimum..Maximum, which is 0..255 here, or
 			// 1..255 once "<" is selected.
-			nudOpe2Value.Value = (Decimal)property.Oper2Value;
+			nudOpe2Value.Value = property.Oper2Value;
 		}
 		
 		/// <summary>

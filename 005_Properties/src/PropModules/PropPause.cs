@@ -51,7 +51,7 @@ namespace Properties.PropModules
 			{
 				// Value counts 50 ms steps, so 20 steps make one second and each leftover step
 				// adds 0.05 s. For example, 27 gives 1 and 7*5=35, shown as "1.35 seg.".
-				int valor=Convert.ToInt32(value)/20,resto=(Convert.ToInt32(value)%20)*5;
+				int valor=value/20,resto=(value%20)*5;
 				// Pads hundredths below 10, so 21 shows "1.05" rather than "1.5".
 				if(resto<10)
 					text=valor+".0"+resto+" seg.";
