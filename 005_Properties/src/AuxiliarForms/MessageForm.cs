@@ -147,8 +147,8 @@ namespace Properties.AuxiliarForms
 		{
 			text = text.Replace( "\n", "" );
 			string[] all_lines = text.Split( '\r' );
-			// Despite its name, pos_y holds the widest label width, never below 200.
-			int pos_y = 200;
+			// max_width holds the widest label width, never below 200.
+			int max_width = 200;
 
 
 			if( all_lines.Length == 1 ) {
@@ -159,8 +159,8 @@ namespace Properties.AuxiliarForms
 				this.Controls.Add( text_line );
 				// AutoSize labels are measured once they have text, so each width is read after
 				// the label is added.
-				if( pos_y < text_line.Size.Width )
-					pos_y = text_line.Size.Width;
+				if( max_width < text_line.Size.Width )
+					max_width = text_line.Size.Width;
 			} else {
 				for( int i = 0; i < all_lines.Length; i++ ) {
 					Label text_line = new Label();
@@ -168,8 +168,8 @@ namespace Properties.AuxiliarForms
 					text_line.AutoSize = true;
 					text_line.Location = new System.Drawing.Point( location, 12 + 16 * i );
 					this.Controls.Add( text_line );
-					if( pos_y < text_line.Size.Width )
-						pos_y = text_line.Size.Width;
+					if( max_width < text_line.Size.Width )
+						max_width = text_line.Size.Width;
 				}
 			}
 
@@ -184,7 +184,7 @@ namespace Properties.AuxiliarForms
 			}
 
 			// Example: location 55 and widest line 300 give width 370, and OK sits at 145.
-			this.ClientSize = new Size( location + 15 + pos_y, ClientSize.Height );
+			this.ClientSize = new Size( location + 15 + max_width, ClientSize.Height );
 			bYes.Location = new System.Drawing.Point( ClientSize.Width / 2 - 90, bYes.Location.Y );
 			bNo.Location = new System.Drawing.Point( ClientSize.Width / 2 + 10, bNo.Location.Y );
 			bOK.Location = new System.Drawing.Point( ClientSize.Width / 2 - 40, bOK.Location.Y );

@@ -96,8 +96,8 @@ namespace Properties.PropConditionals
 		public Surface GetImage()
 		{
 			ResourceManager rm = new ResourceManager("Properties.Icons", typeof(PropInfrared).Assembly);
-			Surface comparativeImg =new Surface(new Bitmap((Image) rm.GetObject("Infrared")));
-			return comparativeImg;
+			Surface infraredImg =new Surface(new Bitmap((Image) rm.GetObject("Infrared")));
+			return infraredImg;
 		}
 
 		/// <summary>

@@ -70,7 +70,7 @@ namespace Properties.PropModules
             this.cbMoveInformation.Name = "cbMoveInformation";
             this.cbMoveInformation.Size = new System.Drawing.Size(180, 21);
             this.cbMoveInformation.TabIndex = 22;
-            this.cbMoveInformation.SelectedIndexChanged += new System.EventHandler(this.cbValor_SelectedIndexChanged);
+            this.cbMoveInformation.SelectedIndexChanged += new System.EventHandler(this.cbMoveInformation_SelectedIndexChanged);
             // 
             // lRadio
             // 

@@ -52,7 +52,7 @@ namespace Properties.PropModules
             cbMoveInformation.SelectedIndex = (int)property.MoveInfo;
         }
 
-        private void cbValor_SelectedIndexChanged(object sender, EventArgs e)
+        private void cbMoveInformation_SelectedIndexChanged(object sender, EventArgs e)
         {
             // Only TotalDistance needs a second destination variable.
             if (cbMoveInformation.SelectedIndex == (int)MoveInfo.TotalDistance)

@@ -114,11 +114,11 @@ namespace Properties.PropModules
             // Summaries keep at most three characters plus "...", e.g. "counter" shows as
             // "cou..."; Math.Min stops Substring throwing on names shorter than three.
             oper1 = oper1Variable.Substring(0, Math.Min(3, oper1Variable.Length)) + "...";
-            string operator2;
+            string operatorSymbol;
             if (oper == Operator.Add)
-                operator2 = "+=";
+                operatorSymbol = "+=";
             else
-                operator2 = "-=";
+                operatorSymbol = "-=";
 
             // "constant" in the second operand marks a literal, so oper2Value only counts when
             // this string matches exactly.
@@ -127,7 +127,7 @@ namespace Properties.PropModules
             else
                 oper2 = oper2Variable.Substring(0, Math.Min(3, oper2Variable.Length)) + "...";
 
-            string[] toReturn = { oper1 + operator2, oper2 };
+            string[] toReturn = { oper1 + operatorSymbol, oper2 };
             return toReturn;
         }
         public ArrayList GetCode()

@@ -189,8 +189,8 @@ namespace Properties.PropModules
         /// </summary>
         public Surface GetImage()
         {
-            ResourceManager messages = new ResourceManager("Properties.Icons", typeof(PropMove).Assembly);
-            Surface img = new Surface(new Bitmap((Image)messages.GetObject("Move")));
+            ResourceManager icons = new ResourceManager("Properties.Icons", typeof(PropMove).Assembly);
+            Surface img = new Surface(new Bitmap((Image)icons.GetObject("Move")));
             return img;
         }
         /// <summary>
