@@ -13,10 +13,10 @@ namespace Properties.PropModules
         PropLeds property;
         private System.ComponentModel.IContainer components = null;
         private GroupBox gbConfiguration;
-        private ComboBox cbValor;
-        private Label lRadio;
-        private ComboBox cbVariable;
-        private Label lVariable;
+        private ComboBox cbStatus;
+        private Label lStatus;
+        private ComboBox cbLed;
+        private Label lLed;
 
         public override iProperty Properties
         {
@@ -41,14 +41,14 @@ namespace Properties.PropModules
         {
             // The combo item order must match the Leds and LedStatus enum values, because indices
             // are cast directly to and from them.
-            cbVariable.SelectedIndex = (int) property.Led;
-            cbValor.SelectedIndex = (int) property.Status;
+            cbLed.SelectedIndex = (int) property.Led;
+            cbStatus.SelectedIndex = (int) property.Status;
         }
         public override void UpdateProperties()
         {
             // The combos are DropDownList and Load always selects an item, so the index is never
             // typed text; -1 would still cast to an out-of-range enum value.
-            property.Update((Leds) cbVariable.SelectedIndex, (LedStatus) cbValor.SelectedIndex);
+            property.Update((Leds) cbLed.SelectedIndex, (LedStatus) cbStatus.SelectedIndex);
         }
         
         #region Designer
@@ -64,20 +64,20 @@ namespace Properties.PropModules
         private void InitializeComponent()
         {
             this.gbConfiguration = new System.Windows.Forms.GroupBox();
-            this.cbValor = new System.Windows.Forms.ComboBox();
-            this.lRadio = new System.Windows.Forms.Label();
-            this.cbVariable = new System.Windows.Forms.ComboBox();
-            this.lVariable = new System.Windows.Forms.Label();
+            this.cbStatus = new System.Windows.Forms.ComboBox();
+            this.lStatus = new System.Windows.Forms.Label();
+            this.cbLed = new System.Windows.Forms.ComboBox();
+            this.lLed = new System.Windows.Forms.Label();
             this.gbConfiguration.SuspendLayout();
             this.SuspendLayout();
             // 
             // gbConfiguration
             // 
             this.gbConfiguration.BackColor = System.Drawing.SystemColors.Control;
-            this.gbConfiguration.Controls.Add(this.cbValor);
-            this.gbConfiguration.Controls.Add(this.lRadio);
-            this.gbConfiguration.Controls.Add(this.cbVariable);
-            this.gbConfiguration.Controls.Add(this.lVariable);
+            this.gbConfiguration.Controls.Add(this.cbStatus);
+            this.gbConfiguration.Controls.Add(this.lStatus);
+            this.gbConfiguration.Controls.Add(this.cbLed);
+            this.gbConfiguration.Controls.Add(this.lLed);
             this.gbConfiguration.Location = new System.Drawing.Point(5, 3);
             this.gbConfiguration.Name = "gbConfiguration";
             this.gbConfiguration.Size = new System.Drawing.Size(190, 125);
@@ -85,51 +85,51 @@ namespace Properties.PropModules
             this.gbConfiguration.TabStop = false;
             this.gbConfiguration.Text = "Configuración";
             // 
-            // cbValor
+            // cbStatus
             // 
-            this.cbValor.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
-            this.cbValor.FormattingEnabled = true;
-            this.cbValor.Items.AddRange(new object[] {
+            this.cbStatus.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.cbStatus.FormattingEnabled = true;
+            this.cbStatus.Items.AddRange(new object[] {
             "Encender",
             "Apagar",
             "Parpadear"});
-            this.cbValor.Location = new System.Drawing.Point(25, 91);
-            this.cbValor.Name = "cbValor";
-            this.cbValor.Size = new System.Drawing.Size(140, 21);
-            this.cbValor.TabIndex = 17;
+            this.cbStatus.Location = new System.Drawing.Point(25, 91);
+            this.cbStatus.Name = "cbStatus";
+            this.cbStatus.Size = new System.Drawing.Size(140, 21);
+            this.cbStatus.TabIndex = 17;
             // 
-            // lRadio
+            // lStatus
             // 
-            this.lRadio.AutoSize = true;
-            this.lRadio.Location = new System.Drawing.Point(25, 75);
-            this.lRadio.Name = "lRadio";
-            this.lRadio.Size = new System.Drawing.Size(43, 13);
-            this.lRadio.TabIndex = 16;
-            this.lRadio.Text = "Acción:";
+            this.lStatus.AutoSize = true;
+            this.lStatus.Location = new System.Drawing.Point(25, 75);
+            this.lStatus.Name = "lStatus";
+            this.lStatus.Size = new System.Drawing.Size(43, 13);
+            this.lStatus.TabIndex = 16;
+            this.lStatus.Text = "Acción:";
             // 
-            // cbVariable
+            // cbLed
             // 
-            this.cbVariable.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
-            this.cbVariable.FormattingEnabled = true;
-            this.cbVariable.Items.AddRange(new object[] {
+            this.cbLed.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.cbLed.FormattingEnabled = true;
+            this.cbLed.Items.AddRange(new object[] {
             "Todos",
             "Delantero izquierdo",
             "Delantero derecho",
             "Superior verde",
             "Superior rojo"});
-            this.cbVariable.Location = new System.Drawing.Point(25, 41);
-            this.cbVariable.Name = "cbVariable";
-            this.cbVariable.Size = new System.Drawing.Size(140, 21);
-            this.cbVariable.TabIndex = 14;
+            this.cbLed.Location = new System.Drawing.Point(25, 41);
+            this.cbLed.Name = "cbLed";
+            this.cbLed.Size = new System.Drawing.Size(140, 21);
+            this.cbLed.TabIndex = 14;
             // 
-            // lVariable
+            // lLed
             // 
-            this.lVariable.AutoSize = true;
-            this.lVariable.Location = new System.Drawing.Point(25, 25);
-            this.lVariable.Name = "lVariable";
-            this.lVariable.Size = new System.Drawing.Size(33, 13);
-            this.lVariable.TabIndex = 13;
-            this.lVariable.Text = "Leds:";
+            this.lLed.AutoSize = true;
+            this.lLed.Location = new System.Drawing.Point(25, 25);
+            this.lLed.Name = "lLed";
+            this.lLed.Size = new System.Drawing.Size(33, 13);
+            this.lLed.TabIndex = 13;
+            this.lLed.Text = "Leds:";
             // 
             // PropLedsPanel
             // 

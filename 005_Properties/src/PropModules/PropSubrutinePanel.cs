@@ -13,8 +13,8 @@ namespace Properties.PropModules
 	public class PropSubrutinePanel : PropertiesPanel 
 	{
 		private System.Windows.Forms.GroupBox groupBox1;
-		private System.Windows.Forms.ComboBox cbTime;
-		private System.Windows.Forms.Label lTime;
+		private System.Windows.Forms.ComboBox cbSubrutine;
+		private System.Windows.Forms.Label lSubrutine;
 
 		/// <summary>
 		/// Required designer variable.
@@ -59,16 +59,16 @@ namespace Properties.PropModules
 		private void InitializeComponent()
 		{
 			this.groupBox1 = new System.Windows.Forms.GroupBox();
-			this.cbTime = new System.Windows.Forms.ComboBox();
-			this.lTime = new System.Windows.Forms.Label();
+			this.cbSubrutine = new System.Windows.Forms.ComboBox();
+			this.lSubrutine = new System.Windows.Forms.Label();
 			this.groupBox1.SuspendLayout();
 			this.SuspendLayout();
 			// 
 			// groupBox1
 			// 
 			this.groupBox1.BackColor = System.Drawing.SystemColors.Control;
-			this.groupBox1.Controls.Add(this.cbTime);
-			this.groupBox1.Controls.Add(this.lTime);
+			this.groupBox1.Controls.Add(this.cbSubrutine);
+			this.groupBox1.Controls.Add(this.lSubrutine);
 			this.groupBox1.Location = new System.Drawing.Point(5, 3);
 			this.groupBox1.Name = "groupBox1";
 			this.groupBox1.Size = new System.Drawing.Size(190, 75);
@@ -76,23 +76,23 @@ namespace Properties.PropModules
 			this.groupBox1.TabStop = false;
 			this.groupBox1.Text = "Configuración";
 			// 
-			// cbTime
+			// cbSubrutine
 			// 
-			this.cbTime.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
-			this.cbTime.FormattingEnabled = true;
-			this.cbTime.Location = new System.Drawing.Point(25, 41);
-			this.cbTime.Name = "cbTime";
-			this.cbTime.Size = new System.Drawing.Size(140, 21);
-			this.cbTime.TabIndex = 17;
+			this.cbSubrutine.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+			this.cbSubrutine.FormattingEnabled = true;
+			this.cbSubrutine.Location = new System.Drawing.Point(25, 41);
+			this.cbSubrutine.Name = "cbSubrutine";
+			this.cbSubrutine.Size = new System.Drawing.Size(140, 21);
+			this.cbSubrutine.TabIndex = 17;
 			// 
-			// lTime
+			// lSubrutine
 			// 
-			this.lTime.AutoSize = true;
-			this.lTime.Location = new System.Drawing.Point(25, 25);
-			this.lTime.Name = "lTime";
-			this.lTime.Size = new System.Drawing.Size(55, 13);
-			this.lTime.TabIndex = 16;
-			this.lTime.Text = "Subrutina:";
+			this.lSubrutine.AutoSize = true;
+			this.lSubrutine.Location = new System.Drawing.Point(25, 25);
+			this.lSubrutine.Name = "lSubrutine";
+			this.lSubrutine.Size = new System.Drawing.Size(55, 13);
+			this.lSubrutine.TabIndex = 16;
+			this.lSubrutine.Text = "Subrutina:";
 			// 
 			// PropSubrutinePanel
 			// 
@@ -121,17 +121,17 @@ namespace Properties.PropModules
 		private void PropSubrutinePanel_Load(object sender, System.EventArgs e)
 		{
 			foreach (string str in subrutines)
-				this.cbTime.Items.Add(str);
-			this.cbTime.SelectedItem = this.property.Subrutine;
+				this.cbSubrutine.Items.Add(str);
+			this.cbSubrutine.SelectedItem = this.property.Subrutine;
 		}
 
 		public override void UpdateProperties()
 		{
 			// Nothing is written to the property while no subroutine is selected, so the exception
 			// leaves the previous value in place.
-			if (this.cbTime.SelectedIndex==-1)
+			if (this.cbSubrutine.SelectedIndex==-1)
 				throw new PropertiesException("Must be seleted one subrutine");
-			property.Update(this.cbTime.SelectedItem.ToString());
+			property.Update(this.cbSubrutine.SelectedItem.ToString());
 		}
 	}
 }
