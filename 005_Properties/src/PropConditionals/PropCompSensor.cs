@@ -129,55 +129,55 @@ namespace Properties.PropConditionals
 
         public string[] DataShown()
         {
-            string data = "";
-            string data2 = "";
-            string data3 = "";
+            string sensorText = "";
+            string operText = "";
+            string comparativeText = "";
             switch (this.sensor)
             {
                 case Sensors.LeftInfrared:
-                    data = "Obs_Izq";
+                    sensorText = "Obs_Izq";
                     break;
                 case Sensors.LeftOpto:
-                    data = "Lin_Izq";
+                    sensorText = "Lin_Izq";
                     break;
                 case Sensors.Luminosity:
-                    data = "Luz";
+                    sensorText = "Luz";
                     break;
                 case Sensors.RightInfrared:
-                    data = "Obs_Dch";
+                    sensorText = "Obs_Dch";
                     break;
                 case Sensors.RightOpto:
-                    data = "Lin_Dch";
+                    sensorText = "Lin_Dch";
                     break;
             }
             switch (this.comparative)
             {
                 case Comparative.Bigger:
-                    data3 = ">";
+                    comparativeText = ">";
                     break;
                 case Comparative.BiggerEqual:
-                    data3 = ">=";
+                    comparativeText = ">=";
                     break;
                 case Comparative.Distinct:
-                    data3 = "!=";
+                    comparativeText = "!=";
                     break;
                 case Comparative.Equal:
-                    data3 = "==";
+                    comparativeText = "==";
                     break;
                 case Comparative.Smaller:
-                    data3 = "<";
+                    comparativeText = "<";
                     break;
                 case Comparative.SmallerEqual:
-                    data3 = "<=";
+                    comparativeText = "<=";
                     break;
             }
             if (this.operVariable == "constant")
-                data2 = Convert.ToString(this.operValue);
+                operText = Convert.ToString(this.operValue);
             else
-                data2 = this.operVariable.Substring(0, Math.Min(3, this.operVariable.Length)) + "...";
+                operText = this.operVariable.Substring(0, Math.Min(3, this.operVariable.Length)) + "...";
             string[] datos = new string[2];
-            datos[0] = data + data3;
-            datos[1] = data2;
+            datos[0] = sensorText + comparativeText;
+            datos[1] = operText;
             return datos;
         }
 

@@ -124,40 +124,40 @@ namespace Properties.PropModules
         /// </summary>
         public string[] DataShown()
         {
-            string data = "";
-            string data2 = "";
-            string data3 = "";
-            data = this.variableL.Substring(0, Math.Min(3, this.variableL.Length)) + "...";
+            string variableLText = "";
+            string variableHText = "";
+            string moveInfoText = "";
+            variableLText = this.variableL.Substring(0, Math.Min(3, this.variableL.Length)) + "...";
             switch (this.moveInfo)
             {
                 case MoveInfo.Time:
-                    data3 = "Tiempo";
+                    moveInfoText = "Tiempo";
                     break;
                 case MoveInfo.TotalDistance:
-                    data3 = "CuentaKilo";
+                    moveInfoText = "CuentaKilo";
                     // Only TotalDistance shows the high variable, because it is the only kind that
                     // writes one.
-                    data2 = this.variableH.Substring(0, Math.Min(3, this.variableH.Length)) + "...";
+                    variableHText = this.variableH.Substring(0, Math.Min(3, this.variableH.Length)) + "...";
                     break;
                 case MoveInfo.LeftDistance:
-                    data3 = "Dist_Izq";
+                    moveInfoText = "Dist_Izq";
                     break;
                 case MoveInfo.LeftSpeed:
-                    data3 = "Vel_Izq";
+                    moveInfoText = "Vel_Izq";
                     break;
                 case MoveInfo.RightDistance:
-                    data3 = "Dist_Dch";
+                    moveInfoText = "Dist_Dch";
                     break;
                 case MoveInfo.RightSpeed:
-                    data3 = "Vel_Dch";
+                    moveInfoText = "Vel_Dch";
                     break;
                 case MoveInfo.Angle:
-                    data3 = "Ángulo";
+                    moveInfoText = "Ángulo";
                     break;
             }
             string[] datos = new string[2];
-            datos[0] = data + "," + data2;
-            datos[1] = data3;
+            datos[0] = variableLText + "," + variableHText;
+            datos[1] = moveInfoText;
             return datos;
         }
 
